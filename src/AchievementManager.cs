@@ -169,7 +169,7 @@ public class AchievementManager : Singleton<AchievementManager>
 		excel_nickname = DatabaseManager.NickName;
 		// Rows are walked by position and the position i is stored as the title id, so
 		// IsNicknameAchieve expects that same row index.
-		for (int i = 0; i < excel_nickname.GetDataCnt(); i++)
+		for (int i = 0; i < excel_nickname.GetDataCnt(0); i++)
 		{
 			nickname_data = excel_nickname.GetDataAtId(i);
 

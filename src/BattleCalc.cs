@@ -345,7 +345,7 @@ public class BattleCalc
 		const float ELEMENT_WEAKNESS = 1.4f;		// 弱点倍率
 		const float ELEMENT_NOTEXCELLENT	= 0.6f;		// 攻撃無効倍率
 		
-		if (_item_data.ItemData.element != ExcelData_Item.Element.NONE)
+		if (_item_data.ItemData.element != ExcelData_Item.Element.NORMAL)
 		{
 			// アイテムが属性戦撃
 			// 敵に対して弱点を攻撃した

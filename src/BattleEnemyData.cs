@@ -6,6 +6,9 @@ public class BattleEnemyData
 	public const float EXP_MAG = 1.06f;	// EXP増加量
 	public const float JWEL_MAG = 28f;	// Jwel増加量
 
+	// パーツ最大数
+	public enum PartsMax { CNT = 5 }
+
 	private const float POISON_ATTACK_PER = 0.5f;		//	毒により自分を攻撃する確率
 	private const float PARALYSIS_ATTACK_PER = 0.5f;		//	麻痺により自分を攻撃する確率
 	

@@ -1,4 +1,3 @@
-using coco.src.Zenlator;
 using UnityEngine;
 using CommonLib;
 

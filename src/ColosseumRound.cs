@@ -79,6 +79,6 @@ public class ColosseumRound : MonoBehaviour
 		Label.gameObject.SetActive(false);
 
 		// バトル本体に通知 //
-		CommonLib.Singleton<ColosseumBase>.Instance.Battle.RoundProcess();
+		CommonLib.Singleton<ColosseumBase>.Instance.Battle.RoundProcess(false);
     }
 }

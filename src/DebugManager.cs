@@ -1,5 +1,4 @@
 using UnityEngine;
-using coco.src.Zenlator;
 using CommonLib;
 
 public class DebugManager : Singleton<DebugManager>

@@ -131,7 +131,7 @@ public class EnemyBehaviorManager : Singleton< EnemyBehaviorManager >
 
 			// The roll is refreshed before leaving so the next battle does not reuse it.
 			EnemyManager.Instance.SetRandomVal();
-			AchievementManager.AddAchievementData(AchievementManager.Type.Munimuni);
+			AchievementManager.AddAchievementData(AchievementManager.Type.Munimuni, 1);
 
 			return;
 		case ExcelData_Enemy.ActionType.RECOVERY:			//HpRecoveryで回復して機会を窺う
@@ -417,7 +417,7 @@ public class EnemyBehaviorManager : Singleton< EnemyBehaviorManager >
 		// enemy flees.
 		int cure = Mathf.FloorToInt(PlayerManager.EquipStatus.hp * CURE_HP_PERCENT);
 		yield return new WaitForSeconds(0.15f);
-		PlayerManager.instance.SetRecovery(cure);
+		PlayerManager.instance.SetRecovery(cure, 0);
 
 		yield return new WaitForSeconds(MYSTERY_STEP_PER);
 		var pos = EnemyManager.instance.obj_root_enemy.LocalPos();

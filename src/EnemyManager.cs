@@ -1,8 +1,8 @@
 using UnityEngine;
 using CommonLib;
-using ExcelData_Enemy;
-using ExcelData_Skill;
-using ExcelData_Item;
+using static ExcelData_Enemy;
+using static ExcelData_Skill;
+using static ExcelData_Item;
 using System.Linq;
 using System.Collections;
 

@@ -8,6 +8,16 @@ public static partial class EventRewardList_1
 		public int ranking;
 
 		public string user_id;
+
+		public int ClassNum;
+		public int RewardID;
+
+		// The lists in EventRewardList_1 give each entry as (class, reward id).
+		public tag_RankingData(int _class_num, int _reward_id)
+		{
+			ClassNum = _class_num;
+			RewardID = _reward_id;
+		}
 	}
 
 }

@@ -1,9 +1,9 @@
 /// <summary>
 /// Plain pair of a ranking number and a user id; no methods.
 /// </summary>
-public static class EventRewardList_3
+public static partial class EventRewardList_3
 {
-	public struct tag_RankingData
+	public partial struct tag_RankingData
 	{
 		public int ranking;
 		public string user_id;

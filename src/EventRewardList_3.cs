@@ -28,7 +28,7 @@ public static partial class EventRewardList_3
 
 	// 個人ランキング（開催日している時間帯に協力クエストを戦闘）。
 	[Serializable]
-	public struct tag_RankingData
+	public partial struct tag_RankingData
 	{
 		/// <summary>
 		/// ClassNum 0 marks a row that matches no class; it also ends most lists, so lookups

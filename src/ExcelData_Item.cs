@@ -99,6 +99,7 @@ public class ExcelData_Item
 	/// </summary>
 	public enum Category
 	{
+		NONE = -1,
 		WEAPON = 0,
 		SHIELD,
 		HELMET,

@@ -1,7 +1,6 @@
 #pragma warning disable 168, 219, 414
 using System;
 using System.Web;
-using Global;
 using System.Security.Cryptography;
 using CommonLib;
 

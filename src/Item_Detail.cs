@@ -406,7 +406,7 @@ public class Item_Detail : MonoBehaviour
 			widget_spd.alpha = spd_num == 0 ? 0.5f : 1.0f;
 
 			//攻撃回数
-			widget_attack_num.alpha = base_data.category != ExcelData_Item.Category.EQUIP_WEAPON ? 0.5f : 1.0f;
+			widget_attack_num.alpha = base_data.category != ExcelData_Item.Category.WEAPON ? 0.5f : 1.0f;
 
 			//レベル設定
             label_level.text = string.Empty + "1" + "/" + level_cap;
@@ -766,7 +766,7 @@ public class Item_Detail : MonoBehaviour
 			#endregion
 
 			//攻撃回数
-			widget_attack_num.alpha = base_data.category != ExcelData_Item.Category.EQUIP_WEAPON ? 0.5f : 1.0f;
+			widget_attack_num.alpha = base_data.category != ExcelData_Item.Category.WEAPON ? 0.5f : 1.0f;
 			
 			//レベル設定
 			if(item_data.add_limit > 0)

@@ -161,12 +161,12 @@ public class Layout_Gacha : Singleton<Layout_Gacha>
         label_multi_orb.text = StringTable.LAYOUT_GACHA_MULTI_CAPTION.Replace("<cnt>", cnt.ToString());
       }
 
-      if (SaveDataManager.Instance.GetTutorialData((int)SaveData.TutorialKey.GACHA) <= 0)
+      if (SaveDataManager.Instance.GetTutorialData((int)SaveDataManager.TUTORIAL_TYPE.GACHA) <= 0)
       {
 			  DialogManager.Instance.OpenNavigator(() =>
 			  {
 				  //チュートリアル表示済みにする
-				  SaveDataManager.Instance.SetTutorialData((int)SaveData.TutorialKey.GACHA, 1);
+				  SaveDataManager.Instance.SetTutorialData((int)SaveDataManager.TUTORIAL_TYPE.GACHA, 1);
 			  }, ExcelData_Navigator.SceneType.TutorialGacha);
       }
   }

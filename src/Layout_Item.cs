@@ -108,11 +108,11 @@ public class Layout_Item : CommonLib.Singleton<Layout_Item>
 		});
 		
 		// TutorialNavigator
-		if (CommonLib.Singleton<SaveDataManager>.Instance.GetTutorialData((int)Scene_Home.TutoType.ItemAdd) <= 0)
+		if (CommonLib.Singleton<SaveDataManager>.Instance.GetTutorialData((int)SaveDataManager.TUTORIAL_TYPE.ITEM) <= 0)
 		{
 			CommonLib.Singleton<DialogManager>.Instance.OpenNavigator( () =>
 			{
-				CommonLib.Singleton<SaveDataManager>.Instance.SetTutorialData((int)Scene_Home.TutoType.ItemAdd, 1);
+				CommonLib.Singleton<SaveDataManager>.Instance.SetTutorialData((int)SaveDataManager.TUTORIAL_TYPE.ITEM, 1);
 			},
 				ExcelData_Navigator.SceneType.TutorialItem);
 		}

@@ -1022,5 +1022,5 @@ public class Layout_LegionBranch : CommonLib.Singleton<Layout_LegionBranch>
 
 	private RootType root_type = RootType.Mission;
 
-	private NiftyNetwork.ReturnData.PresentData present_data = null;
+	private NiftyNetwork.ReturnData.PresentData present_data;
 }

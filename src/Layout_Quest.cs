@@ -1162,7 +1162,7 @@ public class Layout_Quest : Singleton<Layout_Quest>
             }
             else
             {
-                ScreenManager.SetLoadTips();
+                ScreenManager.SetLoadTips(true);
                 ScreenManager.FadeOut(0.3f, ScreenManager.FadeColor.Black);
                 // 協力プレイ使用時、フレンド情報を初期化
                 if (!string.IsNullOrEmpty(select_friend_row.UserName))
@@ -1589,7 +1589,7 @@ public class Layout_Quest : Singleton<Layout_Quest>
     public override bool DoBack()
     {
         // クエストトップ（ダンジョン選択）以外
-        if (Singleton<Scene_Home>.Instance.CurrentRoot == Scene_Home.RootType.Quest && type_layout != LayoutType.DungeonSelect)
+        if (Singleton<Scene_Home>.Instance.CurrentRoot == Scene_Home.Root.Home && type_layout != LayoutType.DungeonSelect)
         {
             if (!Singleton<DialogManager>.Instance.IsShowDialog()) Singleton<Scene_Home>.Instance.OnClickBackButton();
             return true;

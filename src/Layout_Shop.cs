@@ -53,10 +53,10 @@ public class Layout_Shop : CommonLib.Singleton<Layout_Shop> {
 
 		CheckNoAds();
 
-		if ( CommonLib.Singleton<SaveDataManager>.Instance.GetTutorialData(ExcelData_Tutorial.TutorialType.TUTORIAL_SHOP) <= 0 ) {
+		if ( CommonLib.Singleton<SaveDataManager>.Instance.GetTutorialData(SaveDataManager.TUTORIAL_TYPE.SHOP) <= 0 ) {
 			CommonLib.Singleton<DialogManager>.Instance.OpenNavigator(
 				()=>{
-					CommonLib.Singleton<SaveDataManager>.Instance.SetTutorialData(ExcelData_Tutorial.TutorialType.TUTORIAL_SHOP,1);
+					CommonLib.Singleton<SaveDataManager>.Instance.SetTutorialData(SaveDataManager.TUTORIAL_TYPE.SHOP,1);
 				},
 				ExcelData_Navigator.SceneType.TutorialShop
 				);

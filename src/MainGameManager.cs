@@ -883,7 +883,7 @@ public class MainGameManager : Singleton<MainGameManager>
 						break;
 					}
 				} else {
-					GameObject childEffect = EffectManager.Add_3D (EffectManager.Type.Crystalbreak + dungeon_map.ElementIdx);
+					GameObject childEffect = EffectManager.Add_3D (EffectManager.Type.CrystalBreak_Red + dungeon_map.ElementIdx);
 					childEffect.transform.position += _obj_pos;
 					switch (SystemCalc.GetRandomIndex (ORE_SMALL_RATE) ) {
 					case 0:
@@ -985,7 +985,7 @@ public class MainGameManager : Singleton<MainGameManager>
 			break;
 		case "crystal_big":
 			{
-				GameObject childEffect = EffectManager.Add_3D( EffectManager.Type.Crystalbreak + dungeon_map.ElementIdx );
+				GameObject childEffect = EffectManager.Add_3D( EffectManager.Type.CrystalBreak_Red + dungeon_map.ElementIdx );
 
 				childEffect.transform.position += _obj_pos;
 
@@ -1198,7 +1198,7 @@ public class MainGameManager : Singleton<MainGameManager>
 			state = State.Wait_Battle;
 			Singleton<UiMainGame>.Instance.SetBattleLayout();
 			BattleManager.Instance.StartTurn();
-			foreach( Weapon_Sub_Slot slot in Singleton< Window_WeaponSet >.Instance.array_weapon_slot ) {
+			foreach( WeaponSlot slot in Singleton< Window_WeaponSet >.Instance.array_weapon_slot ) {
 				slot.SetElementCompati( true );
 			}
 
@@ -1235,7 +1235,7 @@ public class MainGameManager : Singleton<MainGameManager>
 
 			Singleton<UiMainGame>.Instance.SetBattleLayout();
 			BattleManager.Instance.SetEncounter( false );
-			foreach( Weapon_Sub_Slot slot in Singleton< Window_WeaponSet >.Instance.array_weapon_slot ) {
+			foreach( WeaponSlot slot in Singleton< Window_WeaponSet >.Instance.array_weapon_slot ) {
 				slot.SetElementCompati( true );
 			}
 

@@ -20,7 +20,7 @@ public class NetworkTest : MonoBehaviour
     [SerializeField]
     private string PRESENT_MESSAGE = string.Empty; // プレゼントメッセージ
     [SerializeField]
-    private DialogWebView.Type webViewType = DialogWebView.Type.HELP;
+    private DialogWebView.Type webViewType = DialogWebView.Type.Help;
 
 	private float intervalTime = 0.0f;
 	private string DEFINE_STAMINA = "DEFINE_STAMINA_TEST3";

@@ -1,6 +1,6 @@
 using UnityEngine;
 using CommonLib;
-using ExcelData_Item;
+using static ExcelData_Item;
 
 /// <summary>
 /// アイテム一覧(ハード課金)Row.

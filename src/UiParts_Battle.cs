@@ -2,11 +2,9 @@
 using System.Linq;
 using System;
 using UnityEngine;
-using ExcelData_Item;
+using static ExcelData_Item;
 using CommonLib;
 using Random = UnityEngine.Random;
-using PortalExDataManager = CommonLib.Singleton<global::PortalExDataManager>;
-using GameManager = CommonLib.Singleton<global::GameManager>;
 
 /// <summary>
 /// ターゲットカーソル

@@ -2,7 +2,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Global;
 using CommonLib;
 using PlayerManager = CommonLib.Singleton<global::PlayerManager>;
 using ItemManager = CommonLib.Singleton<global::ItemManager>;

@@ -84,7 +84,8 @@ namespace CommonLib
 
 			MemoryStream ms = new MemoryStream(encrypted);
 			CryptoStream cs = new CryptoStream(ms, decryptor, CryptoStreamMode.Read);
-			cs.Read(byteBuffer, 0, byteBuffer.Length);
+			// One Read may return only part of the text; read until the stream ends.
+			cs.ReadAtLeast(byteBuffer, byteBuffer.Length, false);
 
 			//復号した文字列をStringオブジェクトに変換
 			return UTF8Encoding.UTF8.GetString (byteBuffer);

@@ -1,0 +1,35 @@
+// Stand-in for the ad service (AdManager): there are no ads here, so it shows nothing, no video can
+// play, and a caller waiting for a video is told on a later frame that none was shown (its cancel callback).
+using System;
+using System.Globalization;
+using StubServices;
+
+public class AdManager
+{
+	public enum BANNER_POS { TOP, BOTTOM }
+	public enum INTERSTITIAL_TYPE { SCENE_CHANGE }
+
+	static AdManager instance;
+	public static AdManager Instance { get { return instance ?? (instance = new AdManager()); } }
+
+	public void ShowBanner(BANNER_POS pos, bool show) { }
+	public void ShowRectangle(BANNER_POS pos, bool show, bool refresh) { }
+	public void ShowInterstitial(INTERSTITIAL_TYPE type) { }
+	public void ShowNativeAd(bool show) { }
+	public void RefreshNativeAd() { }
+	public void ShowEnd() { }
+	public void AvailableAd() { }
+	public void NotAvailableAd() { }
+
+	public bool IsCanPlayVideoAd() { return false; }
+
+	public void PlayVideoAd(Action onComplete, Action onCancel) { NotShown(onCancel); }
+	public void PlayVideoAd_OtherTake(Action onComplete, Action onCancel) { NotShown(onCancel); }
+
+	public bool IsEnglishLanguage() { return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName != "ja"; }
+
+	static void NotShown(Action onCancel)
+	{
+		if (onCancel != null) Later.Run(onCancel);
+	}
+}
