@@ -12,6 +12,8 @@ static class Program
 	{
 		Engine.Boot("Title");
 		Engine.Wait(2f);
+		foreach (Exception e in Engine.Exceptions) Console.WriteLine("exception: " + e);
+		Engine.Exceptions.Clear();
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -31,6 +33,9 @@ static class Program
 				}
 			}
 			catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+			// What the game's own code threw in those frames (the game may have switched Debug.Log off).
+			foreach (Exception e in Engine.Exceptions) Console.WriteLine("exception: " + e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
+			Engine.Exceptions.Clear();
 		}
 	}
 

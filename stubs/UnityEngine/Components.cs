@@ -117,8 +117,6 @@ namespace UnityEngine
 		public void Play() => isPlaying = true;
 		public void Play(bool withChildren) => isPlaying = true;
 		public void Stop() => isPlaying = false;
-		public void Stop(bool withChildren) => isPlaying = false;
-		public void Pause() => isPlaying = false;
 		public void Clear() { }
 		public void Simulate(float t) { }
 	}
@@ -128,15 +126,10 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		public float speed { get; set; } = 1f;
 		public string currentState { get; private set; }
 		public void Play(string state) => currentState = state;
-		public void Play(string state, int layer) => currentState = state;
-		public void Play(string state, int layer, float normalizedTime) => currentState = state;
 		public void SetTrigger(string n) => parameters[n] = true;
 		public void SetBool(string n, bool v) => parameters[n] = v;
-		public void SetFloat(string n, float v) => parameters[n] = v;
-		public float GetFloat(string n) => parameters.TryGetValue(n, out object v) ? (float)v : 0f;
 	}
 
 	/// Plays nothing aloud; keeps the clip, volume and whether it plays (a one-shot stops after the clip's length).

@@ -35,7 +35,7 @@ namespace UnityEngine
 		/// Runs frames until the given game time (unscaled) has passed, at least one.
 		public static void Wait(float seconds) => Step(Math.Max(1, (int)Math.Ceiling(seconds / Time.step - 1e-4)));
 
-		/// Destroys every object, forgets scheduled work, PlayerPrefs' cache, loaded resources and resets Time.
+		/// Destroys every object, forgets scheduled work, PlayerPrefs' cache, loaded resources, input, and resets Time and the logger.
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
@@ -46,6 +46,8 @@ namespace UnityEngine
 			SceneManagement.SceneManager.Forget();
 			Time.Reset();
 			fixedTime = 0f;
+			Input.EndFrame();
+			Debug.logger.logEnabled = true;
 		}
 
 		static void Frame()

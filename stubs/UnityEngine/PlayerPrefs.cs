@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) => S.floats.TryGetValue(key, out float v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out string v) ? v : defaultValue;
 		public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
-		public static void DeleteKey(string key) { Drop(key); Write(); }
 		public static void DeleteAll() { store = new Store(); Write(); }
 		public static void Save() => Write();
 

@@ -6,7 +6,6 @@ namespace UnityEngine.UI
 	{
 		public string text { get; set; } = "";
 		public int fontSize { get; set; } = 14;
-		public FontStyle fontStyle { get; set; }
 		public Font font { get; set; }
 	}
 }
