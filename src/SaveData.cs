@@ -7,14 +7,6 @@ using System.Collections.Generic;
 [System.Serializable]
 public class SaveData
 {
-	/// <summary>
-	/// チュートリアルの保存番号（SaveDataManager.TUTORIAL_TYPE と同じ）
-	/// </summary>
-	public enum TutorialKey
-	{
-		GACHA = (int)SaveDataManager.TUTORIAL_TYPE.GACHA,
-	}
-
 	/// <summary>クエスト（ダンジョン）ごとの進行</summary>
 	[System.Serializable]
 	public class QuestData

@@ -236,10 +236,6 @@ public class SaveDataManager : Singleton<SaveDataManager>
 	{
 		return GetTutorialData((int)_type);
 	}
-	public int GetTutorialData(ExcelData_Tutorial.TutorialType _type)
-	{
-		return GetTutorialData((int)_type);
-	}
 
 	/// <summary>
 	/// チュートリアルの状態を設定する（保存は次の Save）
@@ -249,10 +245,6 @@ public class SaveDataManager : Singleton<SaveDataManager>
 		data.tutorial[_idx] = _value;
 	}
 	public void SetTutorialData(TUTORIAL_TYPE _type, int _value)
-	{
-		SetTutorialData((int)_type, _value);
-	}
-	public void SetTutorialData(ExcelData_Tutorial.TutorialType _type, int _value)
 	{
 		SetTutorialData((int)_type, _value);
 	}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class DialogTests
+{
+	// Opens a common message through DialogManager and answers it with the given button.
+	static List<string> Answer(DialogCommonMessage.Type type, System.Action<DialogCommonMessage> tap)
+	{
+		var said = new List<string>();
+		DialogManager.Instance.OpenCommonMessage(type, "message " + type, () => said.Add("close"), () => said.Add("yes"), () => said.Add("no"));
+		Engine.Wait(1f);
+		DialogCommonMessage dialog = Game.Live<DialogCommonMessage>();
+		Assert.True(dialog.gameObject.activeSelf);
+		Assert.Equal("message " + type, dialog.label_message.text);
+		Game.Tap(() => tap(dialog), 2f);
+		Assert.False(dialog.gameObject.activeSelf);
+		return said;
+	}
+
+	[Fact]
+	public void CommonMessageButtonsReachTheCallersCallbacksAndCloseIt()
+	{
+		Game.Start();
+		Assert.Equal(new[] { "close", "yes" }, Answer(DialogCommonMessage.Type.YES_NO, d => d.OnClickPositive()));
+		Assert.Equal(new[] { "close", "no" }, Answer(DialogCommonMessage.Type.YES_NO, d => d.OnClickNegative()));
+		Assert.Equal(new[] { "close", "yes" }, Answer(DialogCommonMessage.Type.OK, d => d.OnClickPositive()));
+		Assert.Equal(new[] { "close" }, Answer(DialogCommonMessage.Type.Simple_Close, d => d.OnClickClose()));
+		Assert.Equal(new[] { "close", "yes" }, Answer(DialogCommonMessage.Type.Slot_Select, d => d.OnClickPositive()));
+	}
+
+	[Fact]
+	public void AMessageOpenedWhileOneIsShowingWaitsItsTurn()
+	{
+		Game.Start();
+		var said = new List<string>();
+		DialogManager.Instance.OpenCommonMessage(DialogCommonMessage.Type.OK, "first", () => said.Add("first"));
+		Engine.Wait(1f);
+		DialogManager.Instance.OpenCommonMessage(DialogCommonMessage.Type.OK, "second", () => said.Add("second"));
+		Engine.Wait(1f);
+		Assert.Equal("first", Game.Live<DialogCommonMessage>().label_message.text);
+		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 2f);
+		Assert.Equal("second", Game.Live<DialogCommonMessage>().label_message.text);
+		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 2f);
+		Assert.Equal(new[] { "first", "second" }, said);
+	}
+}
