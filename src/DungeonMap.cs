@@ -437,7 +437,6 @@ public class DungeonMap : MonoBehaviour
 	{
 		GameObject obj = (GameObject)Instantiate( Resources.Load( "Dungeon/FieldObject/" + _name ), Vector3.zero, Quaternion.identity );
 		obj.name = _name;
-		obj.layer = LayerMask.NameToLayer( "_3D" );
 		obj.transform.SetParent( MainGameManager.RootDynamic.transform, false );
 		obj.transform.localPosition = _pos;
 		obj.transform.SetLocalRotationY( _rot );

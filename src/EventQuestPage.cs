@@ -75,7 +75,7 @@ public class EventQuestPage : MonoBehaviour
 		}
 	}
 
-	void UpdateScoreDisplay(int val)
+	void UpdateScoreDisplay(float val)
 	{
 		suppressionsNum.text = val.ToString("0");
 	}

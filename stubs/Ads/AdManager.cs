@@ -15,7 +15,12 @@ public class AdManager
 	public void ShowBanner(BANNER_POS pos, bool show) { }
 	public void ShowRectangle(BANNER_POS pos, bool show, bool refresh) { }
 	public void ShowInterstitial(INTERSTITIAL_TYPE type) { }
-	public void ShowNativeAd(bool show) { }
+	/// The native ad is drawn into the game's ad loading screen (Layout_LoadingAd): that screen comes up, with no ad in it.
+	public void ShowNativeAd(bool show)
+	{
+		if (!show) return;
+		(UnityEngine.Object.FindObjectOfType(UnityEngine.TypeFinder.Find("Layout_LoadingAd")) as UnityEngine.Component)?.SendMessage("Show");
+	}
 	public void RefreshNativeAd() { }
 	public void ShowEnd() { }
 	public void AvailableAd() { }

@@ -13,6 +13,7 @@ namespace UnityEngine
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
+	public class ParticleSystemRenderer : Renderer { }
 
 	public class Camera : Behaviour
 	{
@@ -21,8 +22,9 @@ namespace UnityEngine
 		public Color backgroundColor = Color.black;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float aspect => (float)Screen.width / Screen.height;
-		/// The first enabled camera tagged "MainCamera" (each scene has one, see SceneManager).
-		public static Camera main => (Camera)System.Array.Find(Object.FindObjectsOfType(typeof(Camera)), c => ((Camera)c).tag == "MainCamera" && ((Camera)c).enabled);
+		/// The enabled camera tagged "MainCamera" (each scene has one, see SceneManager); of several, the latest
+		/// (an additively loaded scene's own camera).
+		public static Camera main => (Camera)System.Array.FindLast(Object.FindObjectsOfType(typeof(Camera)), c => ((Camera)c).tag == "MainCamera" && ((Camera)c).enabled);
 
 		/// A ray from the camera through the screen point (pixels, origin bottom-left).
 		public Ray ScreenPointToRay(Vector3 p)
@@ -108,6 +110,8 @@ namespace UnityEngine
 		}
 	}
 
+	/// A particle system always comes with its renderer, as in Unity.
+	[RequireComponent(typeof(ParticleSystemRenderer))]
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }

@@ -1,0 +1,147 @@
+using System.Linq;
+using CommonLib;
+using UnityEngine;
+using Xunit;
+
+public class QuestTests
+{
+	// A new player: the title's start, a team, a name, register; the Home scene then opens the
+	// tutorial quest by itself.
+	static void Register()
+	{
+		Game.Start();
+		Scene_Title title = Game.Live<Scene_Title>();
+		Game.Tap(title.OnClickStart);
+		Game.Tap(title.OnClickTeamEnter);
+		title.input_name.value = "Hero";
+		Engine.Wait(0.5f);
+		Game.Tap(title.OnClickRegister, 10f);
+	}
+
+	// Taps the guide's lines away, as the player does.
+	static void CloseNavigator()
+	{
+		for (int i = 0; i < 8 && Object.FindObjectsOfType<DialogNavigator>().Length > 0; i++)
+			Game.Tap(Game.Live<DialogNavigator>().OnClickClose);
+	}
+
+	// Walks on and attacks with the centre button (a drop is picked up by the same tap) until
+	// the given screen shows.
+	static void PlayUntil(System.Func<bool> done)
+	{
+		for (int i = 0; i < 40 && !done(); i++)
+		{
+			CloseNavigator();
+			if (!done()) Game.Tap(Game.Live<UiMainGame>().OnClickActionCenter, 3f);
+		}
+		Assert.True(done());
+	}
+
+	static UiMainGame Ui => Singleton<UiMainGame>.Instance;
+
+	static bool ActiveLabel(string text) =>
+		Object.FindObjectsOfType<UILabel>().Any(l => l.gameObject.activeInHierarchy && l.text.Contains(text));
+
+	[Fact]
+	public void FromTheStartTheTutorialClearsWithItsRewardsAndAQuestFromHomeSpendsStamina()
+	{
+		Register();
+		Assert.Equal(Scene_Home.Root.MainGame, Scene_Home.Instance.CurrentRoot);
+		// The boss drops a chest: the tap that follows the kill opens it (through the camera's ray).
+		DungeonMap map = MainGameManager.Instance.dungeon_map;
+		map.enemyInfoList[map.enemyInfoList.Length - 1].dropItemID = 6001;
+		int exp = PlayerManager.BaseStatus.exp, gold = SaveDataManager.Gold, potions = ItemManager.GetItemCntAtId(6001);
+
+		PlayUntil(() => Ui.layout_clear.gameObject.activeSelf);
+		Engine.Wait(8f);
+		Assert.Empty(Engine.Exceptions);
+		Assert.True(MainGameManager.CurrentExp > 0);
+		Assert.Equal(exp + MainGameManager.CurrentExp, PlayerManager.BaseStatus.exp);
+		Assert.Equal(gold + MainGameManager.CurrentGold, SaveDataManager.Gold);
+		Assert.Contains(6001, MainGameManager.ListCurrentItem);
+		Assert.Equal(potions + 1, ItemManager.GetItemCntAtId(6001));
+
+		Game.Tap(Ui.layout_clear.OnClickClose, 6f);
+		Assert.Equal(Scene_Home.Root.Home, Scene_Home.Instance.CurrentRoot);
+		CloseNavigator();
+
+		// Home: quest, the first dungeon, its first area, going alone, start.
+		int stamina = SaveDataManager.Stamina;
+		Game.Tap(Scene_Home.Instance.OnClickQuest);
+		CloseNavigator();
+		Game.Tap(Game.Live<Quest_Dungeon_Row>().OnClickSelf);
+		Game.Tap(Game.Live<Quest_Area_Row>().OnClickSelf, 2f);
+		Game.Tap(Object.FindObjectsOfType<Quest_Friend_Row>().Last(r => r.gameObject.activeInHierarchy).OnClickSelf);
+		Game.Tap(Layout_Quest.Instance.OnClickQuestStart, 3f);
+		Assert.Equal(stamina - DatabaseManager.DungeonArea.cell_list[0].list_dungeon_area_data[0].stamina, SaveDataManager.Stamina);
+		Assert.Equal(Scene_Home.Root.MainGame, Scene_Home.Instance.CurrentRoot);
+		Assert.Equal("Cave Mouth", MainGameManager.CurrentAreaName);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// Register, then the tutorial's first step: a Training Dummy to fight.
+	static void ToFirstBattle()
+	{
+		Register();
+		CloseNavigator();
+		Game.Tap(Ui.OnClickActionCenter, 3f);
+		CloseNavigator();
+		Assert.True(MainGameManager.IsBattleState);
+	}
+
+	// What BattleCalc may give: the base, plus a roll in [lo, hi), maybe a critical of the factor.
+	static int[] Rolls(int dmg, int lo, int hi, float crit) =>
+		Enumerable.Range(lo, System.Math.Max(1, hi - lo)).SelectMany(r => new[] { dmg + r, (int)(crit * (dmg + r)) }).ToArray();
+
+	[Fact]
+	public void ABattleTurnsDamageBothWaysFollowsBattleCalc()
+	{
+		ToFirstBattle();
+		BattleEnemyData enemy = EnemyManager.Data;
+		Status_Player player = new Status_Player();	// atk, def, mat, mdf 100
+
+		// The enemy hits: its atk less three quarters of the defence, plus atk/64..atk/32.
+		int hit = enemy.atk + enemy.offset_atk - Mathf.FloorToInt(player.def * 0.75f);
+		for (int i = 0; i < 20; i++)
+			Assert.Contains(BattleCalc.DamagePlayer(player, enemy), Rolls(hit, enemy.atk / 64, enemy.atk / 32, 1f));
+		// Under the floor a boss still deals 15..22.
+		player.def = 400;
+		enemy.isBoss = true;
+		for (int i = 0; i < 20; i++)
+			Assert.InRange(BattleCalc.DamagePlayer(player, enemy), 15, 22);
+		enemy.isBoss = false;
+
+		// The player's wand: mat less half the magic defence, times the cursor's centring, plus
+		// atk/32..atk/16; it spends MP, and without the MP it does a tenth and spends none.
+		Item._Data wand = new Item._Data { item_id = 6, level = 1 };
+		float centre = Ui.target_cursor.Cursor_Center;
+		int spell = player.mat - Mathf.FloorToInt((enemy.mdf + enemy.offset_mdf) * 0.5f);
+		PlayerManager.Instance.SetMpCurrent(50);
+		Assert.Contains(BattleCalc.DamageEnemy(player, enemy, wand), Rolls((int)(centre * spell), enemy.atk / 32, enemy.atk / 16, 1.5f));
+		Assert.True(PlayerManager.MpCurrent < 50);
+		PlayerManager.Instance.SetMpCurrent(5);
+		Assert.Contains(BattleCalc.DamageEnemy(player, enemy, wand), Rolls((int)(centre * (spell / 10)), enemy.atk / 32, enemy.atk / 16, 1.5f));
+		Assert.Equal(5, PlayerManager.MpCurrent);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheDeathblowFiresOnAFullGaugeAndSpendsIt()
+	{
+		ToFirstBattle();
+		// The skill button does nothing until the weapon's gauge is full.
+		Game.Tap(Ui.OnClickSkill);
+		Assert.False(UiMainGame.IsSkillSelect);
+		PlayerManager.Instance.AddWeaponSpMax();
+		Game.Tap(Ui.OnClickSkill);
+		Assert.True(UiMainGame.IsSkillSelect);
+
+		string skill = ItemManager.GetItemData(PlayerManager.CurrentWeaponGuid).ItemData.skill_name;
+		Game.Tap(Ui.OnClickActionCenter, 4f);
+		Assert.True(ActiveLabel("Heroは" + skill + "を放った！"));
+		Assert.Equal(0, PlayerManager.Instance.GetWeaponSp(Window_WeaponSet.SelectWeaponIdx));
+		Assert.False(UiMainGame.IsSkillSelect);
+		Assert.Equal(0, EnemyManager.Instance.Hp_Current);
+		Assert.Empty(Engine.Exceptions);
+	}
+}
