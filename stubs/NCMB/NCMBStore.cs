@@ -1,5 +1,6 @@
 // Stand-in for the NCMB backend SDK (NCMB): the "server" is a small document store in a JSON file,
-// ncmb.json in Application.persistentDataPath, beside the PlayerPrefs file. Layout:
+// ncmb.json in the folder NCMB_STORE_DIR names, else in server/ beside the PlayerPrefs file (the game's
+// data delete clears the device's own files, not the server). Layout:
 //   { "<ClassName>": [ { "objectId": "...", "createDate": {"__type":"Date","iso":"..."}, "updateDate": {...}, "<field>": value, ... }, ... ], ... }
 // Values are kept as the SDK's JSON gives them back: long, double, string, bool, DateTime, ArrayList, Dictionary.
 // Loaded at first use (again after an engine reset), written on each save. An empty ServerData class is
@@ -22,7 +23,7 @@ namespace NCMB
 		static string loadedPath;
 		static int loadedEpoch;
 
-		static string FilePath { get { return Path.Combine(UnityEngine.Application.persistentDataPath, "ncmb.json"); } }
+		static string FilePath { get { return Path.Combine(Environment.GetEnvironmentVariable("NCMB_STORE_DIR") ?? Path.Combine(UnityEngine.Application.persistentDataPath, "server"), "ncmb.json"); } }
 
 		internal static List<Dictionary<string, object>> Class(string name)
 		{

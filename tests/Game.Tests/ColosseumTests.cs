@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using CommonLib;
 using UnityEngine;
@@ -17,19 +16,6 @@ public class ColosseumTests
 		title.input_name.value = name;
 		Game.Tap(title.OnClickRegister, 20f);
 		Game.Tap(Game.Live<Scene_Home>().OnClickColosseum);
-	}
-
-	/// <summary>Another device: a fresh data folder that shares the backend store with the last one.</summary>
-	static void StartOtherDevice()
-	{
-		string store = Path.Combine(Application.persistentDataPath, "ncmb.json");
-		Engine.Reset();
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		File.Copy(store, Path.Combine(dir, "ncmb.json"));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-		Engine.Boot("Title");
-		Engine.Wait(2f);
 	}
 
 	/// <summary>A finger drag of a piece onto a board cell: press, move near the cell, release.</summary>
@@ -66,7 +52,7 @@ public class ColosseumTests
 		Game.Start();
 		Register("Rival", 1);
 		SetPieces(0, 2, 4, 6, 8);
-		StartOtherDevice();
+		Game.StartDevice("other");
 		Register("Alice", 3);
 		SetPieces(1, 3, 4, 5, 7);
 

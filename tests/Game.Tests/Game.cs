@@ -9,18 +9,23 @@ using Xunit;
 
 /// <summary>
 /// Starts the game as the host does: BootInit through its attribute, the Title scene, frames. Each
-/// start gets a fresh data folder unless it is a second start of the same player.
+/// phone has its own data folder; the backend stand-in's store is the server they share.
 /// </summary>
 public static class Game
 {
-	static string dir;
+	static string root;
 
-	public static void Start(bool secondStart = false)
+	/// <summary>A new player on a new phone against a fresh server, or that player's next start.</summary>
+	public static void Start(bool secondStart = false) => StartDevice("device", newServer: !secondStart);
+
+	/// <summary>The named phone (a new one, or the same again) against the last start's server.</summary>
+	public static void StartDevice(string name, bool newServer = false)
 	{
 		Engine.Reset();
-		if (!secondStart || dir == null)
-			dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+		if (newServer || root == null)
+			root = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(root, name));
+		Environment.SetEnvironmentVariable("NCMB_STORE_DIR", Path.Combine(root, "server"));
 		Engine.Boot("Title");
 		Engine.Wait(2f);
 	}

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using CommonLib;
 using UnityEngine;
@@ -7,25 +6,16 @@ using Xunit;
 
 public class LegionTests
 {
-	readonly string shared = Path.Combine(Path.GetTempPath(), "game-tests", "legion-" + Guid.NewGuid().ToString("N"));
+	bool started;
 
 	/// <summary>
-	/// A player in a data folder of their own whose backend store (ncmb.json) is the one file all
-	/// players of the test share: registered on the title screen, or logged in again.
+	/// A player on a phone of their own, all players of the test on one server: registered on the
+	/// title screen, or logged in again.
 	/// </summary>
 	void Player(string name, bool again = false)
 	{
-		Engine.Reset();
-		string dir = Path.Combine(shared, name), store = Path.Combine(shared, "ncmb.json");
-		if (!again)
-		{
-			Directory.CreateDirectory(dir);
-			if (!File.Exists(store)) File.WriteAllText(store, "{}");
-			File.CreateSymbolicLink(Path.Combine(dir, "ncmb.json"), store);
-		}
-		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-		Engine.Boot("Title");
-		Engine.Wait(2f);
+		Game.StartDevice(name, newServer: !started);
+		started = true;
 		Scene_Title title = Game.Live<Scene_Title>();
 		if (again)
 		{

@@ -120,9 +120,7 @@ public class TitleTests
 		Close();
 
 		// Another device: the same server, no save data.
-		PlayerPrefs.DeleteAll();
-		PlayerPrefs.Save();
-		Game.Start(secondStart: true);
+		Game.StartDevice("other");
 		Assert.False(SaveDataManager.IsRegister);
 		Game.Tap(Title.OnClickTakeOver);
 		Type(Title.input_takeover, "AAAAAAAAAAAA");
