@@ -24,7 +24,7 @@ static class Program
 			{
 				switch (words[0])
 				{
-					case "quit": return;
+					case "quit": Engine.Quit(); return;
 					case "wait": Engine.Wait(float.Parse(words[1])); Console.WriteLine("waited " + words[1] + " s"); break;
 					case "show": Show(); break;
 					case "tap": Tap(words[1], line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(2).ToArray()); break;

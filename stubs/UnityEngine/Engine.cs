@@ -35,6 +35,9 @@ namespace UnityEngine
 		/// Runs frames until the given game time (unscaled) has passed, at least one.
 		public static void Wait(float seconds) => Step(Math.Max(1, (int)Math.Ceiling(seconds / Time.step - 1e-4)));
 
+		/// The player quits: OnApplicationQuit goes to every live script, as Unity sends it.
+		public static void Quit() => ForEachLive("OnApplicationQuit");
+
 		/// Destroys every object, forgets scheduled work, PlayerPrefs' cache, loaded resources, input, and resets Time and the logger.
 		public static void Reset()
 		{

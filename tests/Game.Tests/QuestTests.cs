@@ -77,6 +77,14 @@ public class QuestTests
 		Assert.Equal(Scene_Home.Root.MainGame, Scene_Home.Instance.CurrentRoot);
 		Assert.Equal("Cave Mouth", MainGameManager.CurrentAreaName);
 		Assert.Empty(Engine.Exceptions);
+
+		// The map follows the area's data: a step a floor, the first enemy where the warning leaves
+		// room, then the warning and the area's last enemy as the boss.
+		var area = DatabaseManager.DungeonArea.cell_list[0].list_dungeon_area_data[0];
+		map = MainGameManager.Instance.dungeon_map;
+		Assert.Equal(new[] { DungeonMap.EventType.ENEMY, DungeonMap.EventType.WARNING, DungeonMap.EventType.BOSS }, map.eventList);
+		Assert.Contains(map.enemyInfoList[0].enemyId, area.list_enemy.Take(area.list_enemy.Count - 1).Select(e => e.id));
+		Assert.Equal(area.list_enemy.Last().id, map.enemyInfoList[2].enemyId);
 	}
 
 	// Register, then the tutorial's first step: a Training Dummy to fight.

@@ -125,6 +125,7 @@ public class SettingsTests
 		Assert.True(result.obj_clear.activeSelf);
 		Assert.False(result.obj_failed.activeSelf);
 		Game.Tap(result.OnClickClose);
+		Assert.DoesNotContain(Object.FindObjectsOfType<Concentration>(), c => c.gameObject.activeInHierarchy);
 
 		// Once a day: the same day gets the message.
 		Game.Tap(Game.Live<Layout_Colosseum>().OnClickMenuMinigame);
@@ -136,6 +137,6 @@ public class SettingsTests
 		result = PlayMiniGame(matchPairs: false);
 		Assert.Equal("0/6", result.label_turn_num.text);
 		Assert.True(result.obj_failed.activeSelf);
-		Assert.Empty(Engine.Exceptions.Where(e => e.StackTrace.Contains("MiniGame") || e.StackTrace.Contains("Concentration")));
+		Assert.DoesNotContain(Engine.Exceptions, e => e.StackTrace.Contains("MiniGame") || e.StackTrace.Contains("Concentration"));
 	}
 }
