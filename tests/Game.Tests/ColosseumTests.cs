@@ -9,12 +9,7 @@ public class ColosseumTests
 	/// <summary>A new player on the Title screen (team: arrow taps), signed up and taken to Home.</summary>
 	static void Register(string name, int arrows)
 	{
-		Scene_Title title = Game.Live<Scene_Title>();
-		Game.Tap(title.OnClickStart);
-		for (int i = 0; i < arrows; i++) Game.Tap(title.OnClickArrowRight);
-		Game.Tap(title.OnClickTeamEnter);
-		title.input_name.value = name;
-		Game.Tap(title.OnClickRegister, 20f);
+		Game.SignUp(name, arrows, 20f);
 		Game.Tap(Game.Live<Scene_Home>().OnClickColosseum);
 	}
 

@@ -30,6 +30,21 @@ public static class Game
 		Engine.Wait(2f);
 	}
 
+	/// <summary>
+	/// A new player on the title screen: start, the team (arrow taps), the typed name, register, then
+	/// the frames the sign-up and the Home scene's load take.
+	/// </summary>
+	public static void SignUp(string name, int arrows = 0, float seconds = 10f)
+	{
+		Scene_Title title = Live<Scene_Title>();
+		Tap(title.OnClickStart);
+		for (int i = 0; i < arrows; i++) Tap(title.OnClickArrowRight);
+		Tap(title.OnClickTeamEnter);
+		title.input_name.value = name;
+		Engine.Wait(0.5f);
+		Tap(title.OnClickRegister, seconds);
+	}
+
 	/// <summary>The live component of that class, the active one first (what a tap reaches).</summary>
 	public static T Live<T>() where T : Component
 	{

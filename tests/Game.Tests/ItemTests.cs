@@ -10,11 +10,7 @@ public class ItemTests
 	static void ToHome()
 	{
 		Game.Start();
-		Scene_Title title = Game.Live<Scene_Title>();
-		Game.Tap(title.OnClickStart);
-		Game.Tap(title.OnClickTeamEnter);
-		title.input_name.value = "Tester";
-		Game.Tap(title.OnClickRegister, 8f);
+		Game.SignUp("Tester");
 		CloseNavigator();
 		Game.Tap(Game.Live<Window_WeaponSet>().OnClick_Retire);
 		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 5f);

@@ -16,16 +16,8 @@ public class LegionTests
 	{
 		Game.StartDevice(name, newServer: !started);
 		started = true;
-		Scene_Title title = Game.Live<Scene_Title>();
-		if (again)
-		{
-			Game.Tap(title.OnClickStart, 10f);
-			return;
-		}
-		Game.Tap(title.OnClickStart);
-		Game.Tap(title.OnClickTeamEnter);
-		title.input_name.value = name;
-		Game.Tap(title.OnClickRegister, 10f);
+		if (again) Game.Tap(Game.Live<Scene_Title>().OnClickStart, 10f);
+		else Game.SignUp(name);
 	}
 
 	static T[] Rows<T>() where T : Component

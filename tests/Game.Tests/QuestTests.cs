@@ -5,19 +5,6 @@ using Xunit;
 
 public class QuestTests
 {
-	// A new player: the title's start, a team, a name, register; the Home scene then opens the
-	// tutorial quest by itself.
-	static void Register()
-	{
-		Game.Start();
-		Scene_Title title = Game.Live<Scene_Title>();
-		Game.Tap(title.OnClickStart);
-		Game.Tap(title.OnClickTeamEnter);
-		title.input_name.value = "Hero";
-		Engine.Wait(0.5f);
-		Game.Tap(title.OnClickRegister, 10f);
-	}
-
 	// Taps the guide's lines away, as the player does.
 	static void CloseNavigator()
 	{
@@ -45,7 +32,8 @@ public class QuestTests
 	[Fact]
 	public void FromTheStartTheTutorialClearsWithItsRewardsAndAQuestFromHomeSpendsStamina()
 	{
-		Register();
+		Game.Start();
+		Game.SignUp("Hero");
 		Assert.Equal(Scene_Home.Root.MainGame, Scene_Home.Instance.CurrentRoot);
 		// The boss drops a chest: the tap that follows the kill opens it (through the camera's ray).
 		DungeonMap map = MainGameManager.Instance.dungeon_map;
@@ -90,7 +78,8 @@ public class QuestTests
 	// Register, then the tutorial's first step: a Training Dummy to fight.
 	static void ToFirstBattle()
 	{
-		Register();
+		Game.Start();
+		Game.SignUp("Hero");
 		CloseNavigator();
 		Game.Tap(Ui.OnClickActionCenter, 3f);
 		CloseNavigator();

@@ -5,15 +5,6 @@ using Xunit;
 // Settings, the navigator's and tips' tables and the mini game, from the start.
 public class SettingsTests
 {
-	static void SignUp()
-	{
-		Scene_Title title = Game.Live<Scene_Title>();
-		Game.Tap(title.OnClickStart);
-		Game.Tap(title.OnClickTeamEnter);
-		title.input_name.value = "Tester";
-		Game.Tap(title.OnClickRegister, 20f);
-	}
-
 	static DialogSystemSetting OpenSettings()
 	{
 		Game.Tap(Game.Live<Scene_Home>().OnClickEtc);
@@ -25,7 +16,7 @@ public class SettingsTests
 	public void SettingsSetTheVolumesAndFrameRateAndAreKeptForTheNextStart()
 	{
 		Game.Start();
-		SignUp();
+		Game.SignUp("Tester", seconds: 20f);
 		DialogSystemSetting setting = OpenSettings();
 		Assert.True(setting.gameObject.activeInHierarchy);
 		setting.slider_bgm.value = 0.25f;
@@ -118,7 +109,7 @@ public class SettingsTests
 	public void MiniGameEndsClearWithAllPairsFailedAfterThreeMissesAndOncePerDay()
 	{
 		Game.Start();
-		SignUp();
+		Game.SignUp("Tester", seconds: 20f);
 		Game.Tap(Game.Live<Scene_Home>().OnClickColosseum);
 		ClearDialog result = PlayMiniGame(matchPairs: true);
 		Assert.Equal("6/6", result.label_turn_num.text);

@@ -9,11 +9,7 @@ public class ShopTests
 	static void StartAtHome()
 	{
 		Game.Start();
-		Scene_Title title = Game.Live<Scene_Title>();
-		Game.Tap(title.OnClickStart);
-		Game.Tap(title.OnClickTeamEnter);
-		title.input_name.value = "Hero";
-		Game.Tap(title.OnClickRegister, 10f);
+		Game.SignUp("Hero");
 		Assert.True(Game.Live<Scene_Home>().gameObject.activeInHierarchy);
 		Engine.Exceptions.Clear();
 	}

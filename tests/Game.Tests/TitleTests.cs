@@ -36,14 +36,6 @@ public class TitleTests
 		Engine.Step(2);
 	}
 
-	static void SignUp(string name)
-	{
-		Game.Tap(Title.OnClickStart);
-		Game.Tap(Title.OnClickTeamEnter);
-		Type(Title.input_name, name);
-		Game.Tap(Title.OnClickRegister, 5f);
-	}
-
 	[Fact]
 	public void NewPlayerSignsUpPastAnEmptyAndATakenNameAndGoesHome()
 	{
@@ -84,7 +76,7 @@ public class TitleTests
 	public void SecondStartLogsInUnlessTheServerIsStoppedAndCountsPresents()
 	{
 		Game.Start();
-		SignUp("Mira");
+		Game.SignUp("Mira", seconds: 5f);
 		Game.Start(secondStart: true);
 		Assert.True(SaveDataManager.IsRegister);
 		Server("PresentData", r => { r["date"] = "2024/01/01"; r["code"] = "1"; r["num"] = "5"; r["target"] = "all"; r["message"] = "gift"; });
@@ -108,7 +100,7 @@ public class TitleTests
 	public void TakeoverRefusesPlayWhileOnAndAFreshSaveTakesOnlyTheRightId()
 	{
 		Game.Start();
-		SignUp("Oren");
+		Game.SignUp("Oren", seconds: 5f);
 		Game.Start(secondStart: true);
 		Game.Tap(Title.OnClickTakeOver);
 		Game.Tap(Title.OnClickTakeOverEnable);
