@@ -38,6 +38,26 @@ public class ItemTests
 	static int Stat(string guid, Item.CalcState s) => ItemManager.GetItemData(guid).GetLevelCalcValue(s);
 
 	[Fact]
+	public void TheChosenSortOrdersTheListAndIsKept()
+	{
+		ToHome();
+		Game.Tap(Game.Live<Scene_Home>().OnClickItem);
+		Game.Tap(Game.Live<Layout_Item>().OnClickSaleEquip);
+		Game.Tap(Window_Item.Instance.OnClickSortSetting);
+		DialogSortSetting dialog = Game.Live<DialogSortSetting>();
+		Game.Tap(dialog.array_button[(int)SystemSettingManager.Sort.Spd].OnClick);
+		Game.Tap(dialog.OnClickEnter);
+		int[] spd = UnityEngine.Object.FindObjectsOfType<Inventory_Item_Row>()
+			.Where(r => r.gameObject.activeInHierarchy && Under(r.transform, Window_Item.Instance.transform) && ItemManager.CheckGuid(r.CurrentGuid))
+			.Select(r => Stat(r.CurrentGuid, Item.CalcState.SPD)).ToArray();
+		Assert.Equal(spd.OrderByDescending(v => v), spd);
+		Assert.NotEqual(spd.Min(), spd.Max());
+
+		Game.Start(secondStart: true);
+		Assert.Equal(SystemSettingManager.Sort.Spd, SystemSettingManager.SortSetting);
+	}
+
+	[Fact]
 	public void SellingTheChosenItemsGivesTheirPrice()
 	{
 		ToHome();
