@@ -87,8 +87,6 @@ public abstract class UITweener : MonoBehaviour
 		Update();
 	}
 
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	// Back to the start of the current direction, with the value set there.
 	public void ResetToBeginning()

@@ -57,7 +57,6 @@ public class UIAtlas : MonoBehaviour
 {
 	[SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
 
-	public List<UISpriteData> spriteList => mSprites;
 
 	public UISpriteData GetSprite(string name)
 	{

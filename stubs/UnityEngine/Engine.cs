@@ -277,7 +277,6 @@ namespace UnityEngine
 		internal const float step = 1f / 30f;
 		public static float timeScale = 1f;
 		public static float deltaTime => step * timeScale;
-		public static float unscaledDeltaTime => step;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
