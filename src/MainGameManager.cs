@@ -838,7 +838,7 @@ public class MainGameManager : Singleton<MainGameManager>
 			break;
 		case "coinGetEffect_Many":
 			{
-				int price = (int)( enemyData.jewel * DROP_JW_RATE[1] );
+				int price = (int)( enemyData.jewel * DROP_JW_RATE[2] );
 
 				current_gold += price;
 				Window_Log.Add( StringTable.DUNGEON_FIELD_JW.Replace( "<price>" , price.ToString() ) );
@@ -846,7 +846,7 @@ public class MainGameManager : Singleton<MainGameManager>
 			break;
 		case "coinGetEffect_Medium":
 			{
-				int price = (int)( enemyData.jewel * DROP_JW_RATE[2] );
+				int price = (int)( enemyData.jewel * DROP_JW_RATE[1] );
 
 				current_gold += price;
 				Window_Log.Add( StringTable.DUNGEON_FIELD_JW.Replace( "<price>" , price.ToString() ) );
@@ -1408,9 +1408,6 @@ public class MainGameManager : Singleton<MainGameManager>
 
 				jw_type = SystemCalc.GetRandomIndex( jw_type_table );
 
-				// The prefab picked by this index does not match the rate index used in
-				// SetFieldEvent, where Many uses rate 1 and Medium uses rate 2; here index 1 is
-				// Medium and index 2 is Many.
 				switch( jw_type ) {
 				case 0:
 					prefab = (GameObject)Resources.Load( "Dungeon/FieldObject/coinGetEffect_Few" );

@@ -3897,7 +3897,7 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 			}
 			else
 			{
-				int point = 0;
+				int point = argData.eventData.point;
 				NCMBObject objectData = null;
 				if (userList.Count > 0)
 				{
@@ -3956,7 +3956,7 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 			}
 			else
 			{
-				int point = 0;
+				int point = EVENT_WIN_POINT;
 				NCMBObject objectData = null;
 				if (userList.Count > 0)
 				{
@@ -4028,7 +4028,7 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 			}
 			else
 			{
-				int point = 0;
+				int point = EVENT_LOSE_POINT;
 				NCMBObject objectData = null;
 				if (userList.Count > 0)
 				{

@@ -6,10 +6,10 @@ using Xunit;
 
 public class ColosseumTests
 {
-	/// <summary>A new player on the Title screen (team: arrow taps), signed up and taken to Home.</summary>
-	static void Register(string name, int arrows)
+	/// <summary>A new player (in a team other than notTeam), signed up and taken to the colosseum.</summary>
+	static void Register(string name, int notTeam = -1)
 	{
-		Game.SignUp(name, arrows, 20f);
+		Game.SignUp(name, notTeam, 20f);
 		Game.Tap(Game.Live<Scene_Home>().OnClickColosseum);
 	}
 
@@ -45,10 +45,12 @@ public class ColosseumTests
 	public void AMatchAgainstAnotherPlayerRunsToItsResultAndPaysTheReward()
 	{
 		Game.Start();
-		Register("Rival", 1);
+		Register("Rival");
 		SetPieces(0, 2, 4, 6, 8);
+		int rival = PlayerManager.TeamCode;
 		Game.StartDevice("other");
-		Register("Alice", 3);
+		// Rivals are found in the other teams.
+		Register("Alice", rival);
 		SetPieces(1, 3, 4, 5, 7);
 
 		// The opponent list comes from the backend: the other player, with the pieces saved there.
@@ -81,7 +83,7 @@ public class ColosseumTests
 	public void FivePiecesMustBePlacedBeforeTheBoardIsSaved()
 	{
 		Game.Start();
-		Register("Placer", 0);
+		Register("Placer");
 		ColosseumSetting setting = OpenSetting();
 		ColosseumPieceSelect select = setting.PieceSelect;
 		ColosseumSelectGlid[] cells = setting.SelectTable.glidList;
@@ -115,7 +117,7 @@ public class ColosseumTests
 	public void ARoundHurtsByTheWeaponTriangleAndAShieldBlocks()
 	{
 		Game.Start();
-		Register("Fighter", 0);
+		Register("Fighter");
 		// My board: sword, then shield; the rival's (as a row tap stores it): axe, then sword; equal power.
 		SaveDataManager.ColosseumData = "1,4,0,0,0,0,0,0,0";
 		PlayerPrefs.SetString(ColosseumBattle.DEFINE_COLOSSEUM_RIVAL_DATA, "3,1,0,0,0,0,0,0,0");

@@ -31,14 +31,15 @@ public static class Game
 	}
 
 	/// <summary>
-	/// A new player on the title screen: start, the team (arrow taps), the typed name, register, then
-	/// the frames the sign-up and the Home scene's load take.
+	/// A new player on the title screen: start, a team other than notTeam (the arrow moves on from
+	/// the one the title picked), the typed name, register, then the frames the sign-up and the Home
+	/// scene's load take.
 	/// </summary>
-	public static void SignUp(string name, int arrows = 0, float seconds = 10f)
+	public static void SignUp(string name, int notTeam = -1, float seconds = 10f)
 	{
 		Scene_Title title = Live<Scene_Title>();
 		Tap(title.OnClickStart);
-		for (int i = 0; i < arrows; i++) Tap(title.OnClickArrowRight);
+		while (notTeam >= 0 && title.label_team_name.text == StringTable.ARRAY_TITLE_TEAM_NAME[notTeam]) Tap(title.OnClickArrowRight);
 		Tap(title.OnClickTeamEnter);
 		title.input_name.value = name;
 		Engine.Wait(0.5f);
