@@ -7,13 +7,6 @@ public class DungeonTests
 {
 	static UiMainGame Ui => Singleton<UiMainGame>.Instance;
 
-	// Taps the guide's lines away, as the player does.
-	static void CloseNavigator()
-	{
-		for (int i = 0; i < 8 && Object.FindObjectsOfType<DialogNavigator>().Length > 0; i++)
-			Game.Tap(Game.Live<DialogNavigator>().OnClickClose);
-	}
-
 	static bool ActiveLabel(string text) =>
 		Object.FindObjectsOfType<UILabel>().Any(l => l.gameObject.activeInHierarchy && l.text.Contains(text));
 
@@ -29,12 +22,7 @@ public class DungeonTests
 	[Fact]
 	public void InBattleAnItemRestoresItsShareAndIsUsedUpAndOnlyANormalEnemyCanBeEscaped()
 	{
-		Game.Start();
-		Game.SignUp("Hero");
-		CloseNavigator();
-		Game.Tap(Ui.OnClickActionCenter, 3f);
-		CloseNavigator();
-		Assert.True(MainGameManager.IsBattleState);
+		QuestTests.ToFirstBattle();
 
 		// A potion gives back 30% of the maximum HP, and is gone; the enemy then takes its turn.
 		int max = PlayerManager.EquipStatus.hp, potions = ItemManager.GetItemCntAtId(6000);
@@ -71,12 +59,12 @@ public class DungeonTests
 	{
 		Game.Start();
 		Game.SignUp("Hero");
-		CloseNavigator();
+		Game.CloseNavigator();
 		Game.Tap(Game.Live<Window_WeaponSet>().OnClick_Retire);
 		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 5f);
-		CloseNavigator();
+		Game.CloseNavigator();
 		Game.Tap(Scene_Home.Instance.OnClickQuest);
-		CloseNavigator();
+		Game.CloseNavigator();
 		Game.Tap(Layout_Quest.Instance.OnClickDungeonTypeSwitch);
 		Game.Tap(Object.FindObjectsOfType<Quest_Dungeon_Row>().First(r => r.gameObject.activeInHierarchy && r.label_dungeon.text == "Hidden Hollow").OnClickSelf);
 		Game.Tap(Game.Live<Quest_Area_Row>().OnClickSelf, 2f);

@@ -46,6 +46,13 @@ public static class Game
 		Tap(title.OnClickRegister, seconds);
 	}
 
+	/// <summary>Reads the guide's lines away, as the player taps them.</summary>
+	public static void CloseNavigator()
+	{
+		for (int i = 0; i < 20 && UnityEngine.Object.FindObjectsOfType<DialogNavigator>().Any(n => n.gameObject.activeInHierarchy); i++)
+			Tap(Live<DialogNavigator>().OnClickClose);
+	}
+
 	/// <summary>The live component of that class, the active one first (what a tap reaches).</summary>
 	public static T Live<T>() where T : Component
 	{

@@ -11,16 +11,10 @@ public class ItemTests
 	{
 		Game.Start();
 		Game.SignUp("Tester");
-		CloseNavigator();
+		Game.CloseNavigator();
 		Game.Tap(Game.Live<Window_WeaponSet>().OnClick_Retire);
 		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 5f);
-		CloseNavigator();
-	}
-
-	static void CloseNavigator()
-	{
-		DialogNavigator navigator = Game.Live<DialogNavigator>();
-		if (navigator.gameObject.activeInHierarchy) Game.Tap(navigator.OnClickClose);
+		Game.CloseNavigator();
 	}
 
 	static bool Under(Transform t, Transform root)

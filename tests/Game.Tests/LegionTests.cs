@@ -29,8 +29,7 @@ public class LegionTests
 	static void Open(Action button)
 	{
 		Game.Tap(button, 3f);
-		for (int page = 0; page < 20 && Rows<DialogNavigator>().Length > 0; page++)
-			Game.Tap(Rows<DialogNavigator>()[0].OnClickClose);
+		Game.CloseNavigator();
 	}
 
 	static void CloseMessage() => Game.Tap(Game.Live<DialogCommonMessage>().OnClickClose);

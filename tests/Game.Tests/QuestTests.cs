@@ -5,20 +5,13 @@ using Xunit;
 
 public class QuestTests
 {
-	// Taps the guide's lines away, as the player does.
-	static void CloseNavigator()
-	{
-		for (int i = 0; i < 8 && Object.FindObjectsOfType<DialogNavigator>().Length > 0; i++)
-			Game.Tap(Game.Live<DialogNavigator>().OnClickClose);
-	}
-
 	// Walks on and attacks with the centre button (a drop is picked up by the same tap) until
 	// the given screen shows.
 	static void PlayUntil(System.Func<bool> done)
 	{
 		for (int i = 0; i < 40 && !done(); i++)
 		{
-			CloseNavigator();
+			Game.CloseNavigator();
 			if (!done()) Game.Tap(Game.Live<UiMainGame>().OnClickActionCenter, 3f);
 		}
 		Assert.True(done());
@@ -51,12 +44,12 @@ public class QuestTests
 
 		Game.Tap(Ui.layout_clear.OnClickClose, 6f);
 		Assert.Equal(Scene_Home.Root.Home, Scene_Home.Instance.CurrentRoot);
-		CloseNavigator();
+		Game.CloseNavigator();
 
 		// Home: quest, the first dungeon, its first area, going alone, start.
 		int stamina = SaveDataManager.Stamina;
 		Game.Tap(Scene_Home.Instance.OnClickQuest);
-		CloseNavigator();
+		Game.CloseNavigator();
 		Game.Tap(Game.Live<Quest_Dungeon_Row>().OnClickSelf);
 		Game.Tap(Game.Live<Quest_Area_Row>().OnClickSelf, 2f);
 		Game.Tap(Object.FindObjectsOfType<Quest_Friend_Row>().Last(r => r.gameObject.activeInHierarchy).OnClickSelf);
@@ -76,13 +69,13 @@ public class QuestTests
 	}
 
 	// Register, then the tutorial's first step: a Training Dummy to fight.
-	static void ToFirstBattle()
+	internal static void ToFirstBattle()
 	{
 		Game.Start();
 		Game.SignUp("Hero");
-		CloseNavigator();
+		Game.CloseNavigator();
 		Game.Tap(Ui.OnClickActionCenter, 3f);
-		CloseNavigator();
+		Game.CloseNavigator();
 		Assert.True(MainGameManager.IsBattleState);
 	}
 

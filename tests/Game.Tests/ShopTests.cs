@@ -15,12 +15,6 @@ public class ShopTests
 	}
 
 	// A screen's first visit opens its tutorial navigator: tapped through to its end.
-	static void CloseNavigator()
-	{
-		for (int i = 0; i < 10 && Object.FindObjectsOfType<DialogNavigator>().Any(n => n.gameObject.activeInHierarchy); i++)
-			Game.Tap(Game.Live<DialogNavigator>().OnClickClose);
-	}
-
 	static string Message()
 	{
 		DialogCommonMessage d = Object.FindObjectsOfType<DialogCommonMessage>().FirstOrDefault(m => m.gameObject.activeInHierarchy);
@@ -32,7 +26,7 @@ public class ShopTests
 	{
 		StartAtHome();
 		Game.Tap(Game.Live<Scene_Home>().OnClickItem);
-		CloseNavigator();
+		Game.CloseNavigator();
 		Game.Tap(Game.Live<Layout_Item>().OnClickBuyEquip);
 		// The first row: a potion, priced in jewels.
 		Shop_ItemList_Row row = Game.Live<Shop_ItemList_Row>();
@@ -62,7 +56,7 @@ public class ShopTests
 	{
 		StartAtHome();
 		Game.Tap(Game.Live<Scene_Home>().OnClickShop);
-		CloseNavigator();
+		Game.CloseNavigator();
 		Layout_Shop shop = Game.Live<Layout_Shop>();
 		Game.Tap(shop.OnClickBuyCurrency);
 		Game.Tap(() => shop.OnClickIAB(0), 2f);
@@ -76,7 +70,7 @@ public class ShopTests
 	{
 		StartAtHome();
 		Game.Tap(Game.Live<Scene_Home>().OnClickGacha);
-		CloseNavigator();
+		Game.CloseNavigator();
 		Layout_Gacha gacha = Game.Live<Layout_Gacha>();
 
 		SaveDataManager.Fp = 1050;
