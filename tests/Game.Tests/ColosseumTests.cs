@@ -7,7 +7,7 @@ using Xunit;
 public class ColosseumTests
 {
 	/// <summary>A new player (in a team other than notTeam), signed up and taken to the colosseum.</summary>
-	static void Register(string name, int notTeam = -1)
+	internal static void Register(string name, int notTeam = -1)
 	{
 		Game.SignUp(name, notTeam, 20f);
 		Game.Tap(Game.Live<Scene_Home>().OnClickColosseum);
@@ -29,7 +29,7 @@ public class ColosseumTests
 	}
 
 	/// <summary>The tray's first pieces (sword, sword, axe, axe, spear ...) dragged onto those cells, then decided.</summary>
-	static void SetPieces(params int[] cells)
+	internal static void SetPieces(params int[] cells)
 	{
 		ColosseumSetting setting = OpenSetting();
 		for (int i = 0; i < cells.Length; i++) Drag(setting.PieceSelect.DragPieceList[i], setting.SelectTable.glidList[cells[i]]);

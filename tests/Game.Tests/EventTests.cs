@@ -39,19 +39,8 @@ public class EventTests
 	/// </summary>
 	static void Fighter(string name, int notTeam, params int[] cells)
 	{
-		Game.SignUp(name, notTeam, 20f);
-		Game.Tap(Game.Live<Scene_Home>().OnClickColosseum);
-		Game.Tap(Game.Live<Layout_Colosseum>().OnClickSetting, 2f);
-		ColosseumSetting setting = Singleton<ColosseumBase>.Instance.Setting;
-		for (int i = 0; i < cells.Length; i++)
-		{
-			ColosseumDragPiece piece = setting.PieceSelect.DragPieceList[i];
-			piece.SendMessage("OnPress", true);
-			piece.transform.position = setting.SelectTable.glidList[cells[i]].Piece.transform.position + new Vector3(0.05f, 0.05f, 0f);
-			piece.SendMessage("OnPress", false);
-			Engine.Wait(0.5f);
-		}
-		Game.Tap(setting.OnClickDecide, 3f);
+		ColosseumTests.Register(name, notTeam);
+		ColosseumTests.SetPieces(cells);
 	}
 
 	static DialogEventPage OpenEventPage()
