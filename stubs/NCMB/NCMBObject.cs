@@ -14,14 +14,7 @@ namespace NCMB
 
 	public class NCMBException : Exception
 	{
-		public string ErrorCode { get; private set; }
-		public string ErrorMessage { get; private set; }
-
-		public NCMBException(string code, string message) : base(message)
-		{
-			ErrorCode = code;
-			ErrorMessage = message;
-		}
+		public NCMBException(string message) : base(message) { }
 	}
 
 	public class NCMBObject
@@ -106,7 +99,7 @@ namespace NCMB
 				rows.Add(row);
 			}
 			if (row == null)
-				error = new NCMBException("E404001", "No data available.");
+				error = new NCMBException("No data available.");
 			else
 			{
 				foreach (KeyValuePair<string, Func<object, object>> op in ops)
@@ -119,7 +112,7 @@ namespace NCMB
 				row["updateDate"] = NCMBStore.Now();
 				Take(row);
 				try { NCMBStore.Save(); }
-				catch (Exception e) { error = new NCMBException("E500001", e.Message); }
+				catch (Exception e) { error = new NCMBException(e.Message); }
 			}
 			if (callback != null) Later.Run(() => callback(error));
 		}

@@ -125,13 +125,12 @@ namespace UnityEngine
 		public void Simulate(float t) { }
 	}
 
-	/// Keeps the parameters and the state asked for; there are no clips to play.
+	/// Keeps the parameters asked for; there are no clips to play.
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		public string currentState { get; private set; }
-		public void Play(string state) => currentState = state;
+		public void Play(string state) { }
 		public void SetTrigger(string n) => parameters[n] = true;
 		public void SetBool(string n, bool v) => parameters[n] = v;
 	}

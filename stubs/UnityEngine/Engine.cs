@@ -258,7 +258,6 @@ namespace UnityEngine
 
 		internal static void Add(MonoBehaviour o, string m, float delay, float repeat) => list.Add(new Entry { owner = o, method = m, due = Time.time + delay, repeat = repeat });
 		internal static void Cancel(MonoBehaviour o, string m) => list.RemoveAll(e => e.owner == (object)o && (m == null || e.method == m));
-		internal static bool Has(MonoBehaviour o, string m) => list.Any(e => e.owner == (object)o && (m == null || e.method == m));
 		internal static void Clear() => list.Clear();
 
 		internal static void Run()

@@ -40,11 +40,8 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		/// URLs the game asked the platform to open, in order.
-		public static readonly List<string> openedURLs = new List<string>();
-		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
-		public static bool quitRequested { get; private set; }
-		public static void Quit() => quitRequested = true;
+		public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+		public static void Quit() { }
 	}
 
 	public static class Screen
