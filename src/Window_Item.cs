@@ -474,6 +474,7 @@ public class Window_Item : Singleton<Window_Item>
 			Singleton<Window_Item>.instance.list_row[row_idx].is_select_sale = false;
 			Singleton<Window_Item>.instance.list_row[row_idx].is_select_strength = false;
 			Singleton<Window_Item>.instance.list_row[row_idx].is_select_material = false;
+			Singleton<Window_Item>.instance.list_row[row_idx].is_select_monster_material = false;
 
 			// 操作もできる処理
 			switch (Singleton<Window_Item>.instance.current_mode)

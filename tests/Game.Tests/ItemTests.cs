@@ -114,6 +114,32 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void AfterAMonsterEnchantATapOpensTheItemDetail()
+	{
+		ToHome();
+		Game.Tap(Game.Live<Scene_Home>().OnClickItem);
+		Layout_Item layout = Game.Live<Layout_Item>();
+		Window_Item window = Window_Item.Instance;
+		Layout_Select select = Layout_Select.Instance;
+		string weapon = PlayerManager.ArrayEquip[0], sphere = ItemManager.Add(9003);
+		SaveDataManager.Gold = 10000;
+		Game.Tap(layout.OnClickMonsterEnchant);
+		Game.Tap(Row(select, r => r.is_strength).OnClick);
+		Game.Tap(Row(window, weapon).OnClick);
+		Game.Tap(Row(select, r => r.is_monster_material).OnClick);
+		Game.Tap(Row(window, sphere).OnClick);
+		Game.Tap(layout.OnClickMonsterEnchantEnter, 5f);
+		Assert.Equal(9003, ItemManager.GetItemData(weapon).enchant_id);
+
+		Game.Tap(Game.Live<Scene_Home>().OnClickBackButton);
+		Game.Tap(layout.OnClickItemInventory);
+		Game.Tap(window.OnClickItemTab);
+		Game.Tap(Row(window, ItemManager.GetAllItemData().First(d => d.item_id == 6000).guid).OnClick);
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal(1f, ItemManager.Instance.root_panel.alpha);
+	}
+
+	[Fact]
 	public void EquippingAndSwitchingWeaponsChangeTheStatus()
 	{
 		ToHome();
