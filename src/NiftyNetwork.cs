@@ -3747,6 +3747,7 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 				if (argData.colosseumWinLose.winFlg)
 				{
 					SaveDataManager.ColosseumWinCnt = Convert.ToInt32(userList[0][FIELD_COLOSSEUM_WIN]) + 1;
+					SaveDataManager.LocalWinCnt++;
 					AchievementManager.AddAchievementData(AchievementManager.Type.ColosseumWin, 1);
 
 				}
@@ -3809,6 +3810,7 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 				if (!argData.colosseumWinLose.winFlg)
 				{
 					SaveDataManager.ColosseumLoseCnt = Convert.ToInt32(userList[0][FIELD_COLOSSEUM_LOSE]) + 1;
+					SaveDataManager.LocalLoseCnt++;
 					AchievementManager.AddAchievementData(AchievementManager.Type.ColosseumLose, 1);
 
 				}
