@@ -473,11 +473,10 @@ public class Layout_Quest : Singleton<Layout_Quest>
                     {
                         // ① 配列の先頭データを取得
                         ExcelData_DungeonArea.DungeonAreaData _dungeon_area_data_0 = excel_data.GetItemDataAtIdx(i, 0);
-                        // && binds tighter than ||. A row is skipped when it is not a first-kind
-                        // dragon dungeon, or when the first-kind dungeon event is off and both
-                        // other kinds fail.
-                        if (!excel_data.IsEventLimitDungeonDragon(i, 0)
-                            || !CommonLib.Singleton<NiftyNetwork>.Instance.CheckEvent(NiftyNetwork.EVENT_KIND.DUNGEON)
+                        // A row is skipped unless it is a dragon, second-kind dragon or tram
+                        // dungeon whose own event is running.
+                        if ((!excel_data.IsEventLimitDungeonDragon(i, 0)
+                            || !CommonLib.Singleton<NiftyNetwork>.Instance.CheckEvent(NiftyNetwork.EVENT_KIND.DUNGEON))
                             && (!excel_data.IsEventLimitDungeonDragon2(i, 0)
                                 || !CommonLib.Singleton<NiftyNetwork>.Instance.CheckEvent(NiftyNetwork.EVENT_KIND.DUNGEON_2))
                             && (!excel_data.IsEventLimitDungeonTram(i, 0)

@@ -21,15 +21,21 @@ public class EventTests
 		Engine.Wait(0.5f);
 	}
 
-	/// <summary>The operator starts the colosseum event: its number and time on ServerData, a team score row at zero.</summary>
-	static void RunColosseumEvent()
+	/// <summary>The operator starts an event: its number and time on ServerData.</summary>
+	static void RunEvent(NiftyNetwork.EVENT_KIND kind)
 	{
 		new NCMBQuery<NCMBObject>("ServerData").FindAsync((rows, e) =>
 		{
-			rows[0]["eventNum"] = (int)NiftyNetwork.EVENT_KIND.COLOSSEUM_2;
+			rows[0]["eventNum"] = (int)kind;
 			rows[0]["eventEnd"] = "2100/01/01 00:00";
 			rows[0].SaveAsync(_ => { });
 		});
+	}
+
+	/// <summary>The operator starts the colosseum event, with a team score row at zero.</summary>
+	static void RunColosseumEvent()
+	{
+		RunEvent(NiftyNetwork.EVENT_KIND.COLOSSEUM_2);
 		ServerRow("Event5_Team", Enumerable.Range(0, 6).Select(i => ("team" + i, (object)0)).ToArray());
 	}
 
@@ -94,6 +100,22 @@ public class EventTests
 			Assert.Empty(Engine.Exceptions);
 		}
 		finally { NiftyNetwork.EVENT_NUM = build; }
+	}
+
+	[Fact]
+	public void TheRunningDungeonEventsDungeonIsInTheQuestsEventList()
+	{
+		Game.Start();
+		RunEvent(NiftyNetwork.EVENT_NUM);
+		Game.SignUp("Hero");
+		Game.CloseNavigator();
+		Game.Tap(Game.Live<Window_WeaponSet>().OnClick_Retire);
+		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 5f);
+		Game.CloseNavigator();
+		Game.Tap(Scene_Home.Instance.OnClickQuest);
+		Game.CloseNavigator();
+		Game.Tap(Layout_Quest.Instance.OnClickDungeonTypeSwitch);
+		Assert.Contains("Dragon Keep II", UnityEngine.Object.FindObjectsOfType<Quest_Dungeon_Row>().Where(r => r.gameObject.activeInHierarchy).Select(r => r.label_dungeon.text));
 	}
 
 	[Fact]
