@@ -9,18 +9,13 @@ public class ColosseumTests
 	/// <summary>A new player (in a team other than notTeam), signed up and taken to the colosseum.</summary>
 	internal static void Register(string name, int notTeam = -1)
 	{
-		Game.SignUp(name, notTeam, 20f);
+		Game.ToHome(name, notTeam, 20f);
 		Game.Tap(Game.Live<Scene_Home>().OnClickColosseum);
 	}
 
-	/// <summary>A finger drag of a piece onto a board cell: press, move near the cell, release.</summary>
-	static void Drag(ColosseumDragPiece piece, ColosseumSelectGlid cell)
-	{
-		piece.SendMessage("OnPress", true);
-		piece.transform.position = cell.Piece.transform.position + new Vector3(0.05f, 0.05f, 0f);
-		piece.SendMessage("OnPress", false);
-		Engine.Wait(0.5f);
-	}
+
+	/// <summary>The start's finger drags the tray's piece onto the board's cell (both counted from 0).</summary>
+	static void Drag(int piece, int cell) => Program.Do("drag ColosseumDragPiece#" + (piece + 1) + " ColosseumSelectGlid#" + (cell + 1));
 
 	static ColosseumSetting OpenSetting()
 	{
@@ -32,7 +27,7 @@ public class ColosseumTests
 	internal static void SetPieces(params int[] cells)
 	{
 		ColosseumSetting setting = OpenSetting();
-		for (int i = 0; i < cells.Length; i++) Drag(setting.PieceSelect.DragPieceList[i], setting.SelectTable.glidList[cells[i]]);
+		for (int i = 0; i < cells.Length; i++) Drag(i, cells[i]);
 		Game.Tap(setting.OnClickDecide, 3f);
 	}
 
@@ -113,24 +108,23 @@ public class ColosseumTests
 		Register("Placer");
 		ColosseumSetting setting = OpenSetting();
 		ColosseumPieceSelect select = setting.PieceSelect;
-		ColosseumSelectGlid[] cells = setting.SelectTable.glidList;
 
 		// Four placed: deciding is refused and nothing is saved.
-		for (int i = 0; i < 4; i++) Drag(select.DragPieceList[i], cells[i]);
+		for (int i = 0; i < 4; i++) Drag(i, i);
 		Assert.Equal(1, select.SetNum);
 		Game.Tap(setting.OnClickDecide);
 		Assert.True(Game.Live<DialogManager>().IsShowDialog());
 		Assert.Equal(0, PlayerPrefs.GetInt(ColosseumSetting.DEFINE_FIRST_SET));
 
 		// A piece dropped on an occupied cell swaps with it: the count stays, the other piece moves.
-		Drag(select.DragPieceList[2], cells[0]);
+		Drag(2, 0);
 		Assert.Equal(ColosseumBase.Weapon.Axe, setting.Layout[0]);
 		Assert.Equal(ColosseumBase.Weapon.Sword, setting.Layout[2]);
 		Assert.Equal(1, select.SetNum);
 
 		// The fifth fills the board; a sixth tray piece can't be picked up.
-		Drag(select.DragPieceList[4], cells[8]);
-		Drag(select.DragPieceList[5], cells[7]);
+		Drag(4, 8);
+		Drag(5, 7);
 		Assert.Equal(0, select.SetNum);
 		Assert.Null(select.DragPieceList[5].NowGlid);
 		Assert.Equal(ColosseumBase.Weapon.Hand, setting.Layout[7]);

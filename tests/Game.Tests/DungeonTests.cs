@@ -58,11 +58,7 @@ public class DungeonTests
 	static DungeonMap ToHiddenHollow()
 	{
 		Game.Start();
-		Game.SignUp("Hero");
-		Game.CloseNavigator();
-		Game.Tap(Game.Live<Window_WeaponSet>().OnClick_Retire);
-		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 5f);
-		Game.CloseNavigator();
+		Game.ToHome("Hero");
 		Game.Tap(Scene_Home.Instance.OnClickQuest);
 		Game.CloseNavigator();
 		Game.Tap(Layout_Quest.Instance.OnClickDungeonTypeSwitch);
@@ -122,6 +118,20 @@ public class DungeonTests
 		Assert.Equal(boss.jewel * 10, MainGameManager.CurrentGold);
 		Assert.Empty(MainGameManager.ListCurrentItem);
 		Assert.Equal(1, SaveDataManager.Instance.GetCurrentAreaIdx("Hidden Hollow"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AFingerOnAFloorCrystalBreaksItForItsOre()
+	{
+		DungeonMap map = ToHiddenHollow();
+		// A crystal on the floor ahead, as the map lays one out for an item step.
+		GameObject crystal = Object.Instantiate(Resources.Load<GameObject>("Dungeon/FieldObject/crystal"), MainGameManager.RootDynamic.transform);
+		crystal.name = "crystal";
+		crystal.transform.position = Camera.main.transform.position + Camera.main.transform.forward * 10f;
+		Program.Do("touch crystal");
+		Assert.Contains(MainGameManager.ListCurrentItem, id => id >= 7000 && id < 7020 && (id - 7000) % 5 == map.ElementIdx);
+		Assert.True(crystal == null);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

@@ -107,11 +107,7 @@ public class EventTests
 	{
 		Game.Start();
 		RunEvent(NiftyNetwork.EVENT_NUM);
-		Game.SignUp("Hero");
-		Game.CloseNavigator();
-		Game.Tap(Game.Live<Window_WeaponSet>().OnClick_Retire);
-		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 5f);
-		Game.CloseNavigator();
+		Game.ToHome("Hero");
 		Game.Tap(Scene_Home.Instance.OnClickQuest);
 		Game.CloseNavigator();
 		Game.Tap(Layout_Quest.Instance.OnClickDungeonTypeSwitch);
@@ -122,7 +118,7 @@ public class EventTests
 	public void TheEventPageShowsTheRankingsAndTheBossRewards()
 	{
 		Game.Start();
-		Game.SignUp("Hero", 0, 20f);
+		Game.ToHome("Hero", 0, 20f);
 		int team = PlayerManager.TeamCode, other = (team + 1) % 6;
 		ServerRow("Event5_Team", Enumerable.Range(0, 6).Select(i => ("team" + i, (object)0)).ToArray());
 		foreach (var (id, name, t, point) in new[] { ("u-bob", "Bob", other, 30), (Singleton<NiftyNetwork>.Instance.GetUserId(), "Hero", team, 12), ("u-cid", "Cid", team, 20) })

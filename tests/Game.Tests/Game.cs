@@ -46,6 +46,22 @@ public static class Game
 		Tap(title.OnClickRegister, seconds);
 	}
 
+	/// <summary>A new player signed up, retired from the tutorial dungeon and at Home.</summary>
+	public static void ToHome(string name, int notTeam = -1, float seconds = 10f)
+	{
+		SignUp(name, notTeam, seconds);
+		LeaveTutorial();
+	}
+
+	/// <summary>Retires from the tutorial dungeon, where each start puts the player until it is cleared, to Home.</summary>
+	public static void LeaveTutorial()
+	{
+		CloseNavigator();
+		Tap(Live<Window_WeaponSet>().OnClick_Retire);
+		Tap(Live<DialogCommonMessage>().OnClickPositive, 5f);
+		CloseNavigator();
+	}
+
 	/// <summary>Reads the guide's lines away, as the player taps them.</summary>
 	public static void CloseNavigator()
 	{

@@ -5,16 +5,10 @@ using Xunit;
 
 public class ItemTests
 {
-	// A new player signs up on the title screen, is put in the tutorial dungeon, retires from it and
-	// is at Home.
 	static void ToHome()
 	{
 		Game.Start();
-		Game.SignUp("Tester");
-		Game.CloseNavigator();
-		Game.Tap(Game.Live<Window_WeaponSet>().OnClick_Retire);
-		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 5f);
-		Game.CloseNavigator();
+		Game.ToHome("Tester");
 	}
 
 	static bool Under(Transform t, Transform root)
@@ -149,13 +143,8 @@ public class ItemTests
 		Window_Equip equip = Window_Equip.Instance;
 		Game.Tap(equip.OnClickShieldTab);
 
-		// Drag the shield from the list onto the equipment frames (the drag icon follows the pointer).
-		Inventory_Item_Row row = Row(equip, shield);
-		Input.mousePosition = UICamera.currentCamera.WorldToScreenPoint(ScreenManager.PanelRoot.transform.TransformPoint(new Vector3(0, -70, 0)));
-		row.OnPress(true);
-		Engine.Step(2);
-		row.OnPress(false);
-		Engine.Wait(1f);
+		// The start's finger drags the shield from the list onto the fourth frame, the shield's.
+		Program.Do("drag Inventory_Item_Row#" + (Array.IndexOf(equip.GetComponentsInChildren<Inventory_Item_Row>(), Row(equip, shield)) + 1) + " Inventory_Item_Row#4");
 
 		Assert.Equal(shield, PlayerManager.ArrayEquip[(int)PlayerManager.EquipType.Shield]);
 		Assert.Equal(def - Stat(old, Item.CalcState.DEF) + Stat(shield, Item.CalcState.DEF), PlayerManager.EquipStatus.def);
@@ -165,6 +154,23 @@ public class ItemTests
 		Game.Tap(Window_WeaponSet.Instance.OnClick_Weapon_Slot_2);
 		Assert.Equal(1, Window_WeaponSet.SelectWeaponIdx);
 		Assert.Equal(atk - Stat(PlayerManager.ArrayEquip[0], Item.CalcState.ATK) + Stat(PlayerManager.ArrayEquip[1], Item.CalcState.ATK), PlayerManager.EquipStatus.atk);
+	}
+
+	[Fact]
+	public void TheChosenRowOpensItsItemsDetailAndTheBackKeyClosesIt()
+	{
+		ToHome();
+		Game.Tap(Game.Live<Scene_Home>().OnClickItem);
+		Game.CloseNavigator();
+		Program.Do("tap Layout_Item.OnClickItemInventory");
+		string second = Window_Item.Instance.GetComponentsInChildren<Inventory_Item_Row>()[1].CurrentGuid;
+		Item_Detail detail = UnityEngine.Object.FindObjectOfType<Item_Detail>();
+
+		Program.Do("tap Inventory_Item_Row#2.OnClick");
+		Assert.Equal("[F0BD35FF]" + DatabaseManager.Item.GetItemDataAtId(ItemManager.GetItemData(second).item_id).name + "[-]", detail.label_name.text);
+		Assert.Equal(1f, detail.transform.localScale.x);
+		Program.Do("back");
+		Assert.Equal(0f, detail.transform.localScale.x);
 	}
 
 	[Fact]

@@ -16,8 +16,12 @@ public class LegionTests
 	{
 		Game.StartDevice(name, newServer: !started);
 		started = true;
-		if (again) Game.Tap(Game.Live<Scene_Title>().OnClickStart, 10f);
-		else Game.SignUp(name);
+		if (again)
+		{
+			Game.Tap(Game.Live<Scene_Title>().OnClickStart, 10f);
+			Game.LeaveTutorial();
+		}
+		else Game.ToHome(name);
 	}
 
 	static T[] Rows<T>() where T : Component

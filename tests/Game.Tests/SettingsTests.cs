@@ -16,7 +16,7 @@ public class SettingsTests
 	public void SettingsSetTheVolumesAndFrameRateAndAreKeptForTheNextStart()
 	{
 		Game.Start();
-		Game.SignUp("Tester", seconds: 20f);
+		Game.ToHome("Tester", seconds: 20f);
 		DialogSystemSetting setting = OpenSettings();
 		Assert.True(setting.gameObject.activeInHierarchy);
 		setting.slider_bgm.value = 0.25f;
@@ -34,6 +34,7 @@ public class SettingsTests
 		sources = Game.Live<AudioManager>().GetComponents<AudioSource>();
 		Assert.All(sources.Skip(1), s => Assert.Equal(0.5f, s.volume));
 		Game.Tap(Game.Live<Scene_Title>().OnClickStart, 20f);
+		Game.LeaveTutorial();
 		setting = OpenSettings();
 		Assert.Equal(0.25f, setting.slider_bgm.value);
 		Assert.Equal(0.5f, setting.slider_se.value);
@@ -109,7 +110,7 @@ public class SettingsTests
 	public void MiniGameEndsClearWithAllPairsFailedAfterThreeMissesAndOncePerDay()
 	{
 		Game.Start();
-		Game.SignUp("Tester", seconds: 20f);
+		Game.ToHome("Tester", seconds: 20f);
 		Game.Tap(Game.Live<Scene_Home>().OnClickColosseum);
 		ClearDialog result = PlayMiniGame(matchPairs: true);
 		Assert.Equal("6/6", result.label_turn_num.text);

@@ -9,7 +9,7 @@ public class ShopTests
 	static void StartAtHome()
 	{
 		Game.Start();
-		Game.SignUp("Hero");
+		Game.ToHome("Hero");
 		Assert.True(Game.Live<Scene_Home>().gameObject.activeInHierarchy);
 		Engine.Exceptions.Clear();
 	}
