@@ -54,8 +54,9 @@ public static class Program
 		return true;
 	}
 
-	// The live, active components of the named class, in the order they stand in the scene. The billing
-	// plugin's answers come from the store alone: no finger reaches them.
+	// The live, active components of the named class that are on screen (not in a popup closed by scaling it
+	// to nothing), in the order they stand in the scene. The billing plugin's answers come from the store
+	// alone: no finger reaches them.
 	static Component[] Live(string className)
 	{
 		System.Type type = new[] { typeof(Scene_Title).Assembly, typeof(UILabel).Assembly }.SelectMany(a => a.GetTypes())
@@ -63,7 +64,7 @@ public static class Program
 		if (type == typeof(SolriLio.SelreRexManager) || type == typeof(BelroZoEventListener)) throw new Exception(className + " takes the billing plugin's answers: only the store calls it");
 		var order = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Tree)) order[t] = order.Count;
-		return UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().OrderBy(c => order[c.transform]).ToArray();
+		return UnityEngine.Object.FindObjectsOfType(type).Cast<Component>().Where(c => c.transform.lossyScale.x != 0).OrderBy(c => order[c.transform]).ToArray();
 	}
 
 	static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => Tree(t.GetChild(i))));
@@ -159,7 +160,7 @@ public static class Program
 		Console.WriteLine("pressed back");
 	}
 
-	// A label is seen when it has text, is enabled and active, and nothing above it is scaled to nothing (a closed popup).
+	// A label is seen when it has text, is enabled and active, and is not in a closed popup.
 	static bool OnScreen(UILabel l) => l.text.Length > 0 && l.enabled && l.gameObject.activeInHierarchy && l.transform.lossyScale.x != 0;
 
 	static void Show()
