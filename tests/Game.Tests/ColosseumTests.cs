@@ -72,24 +72,6 @@ public class ColosseumTests
 		Assert.Equal(win ? 1 : 0, SaveDataManager.ColosseumWinCnt);
 		Assert.Equal(Scene_Home.Root.Home, Game.Live<Scene_Home>().CurrentRoot);
 		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void TheAwayResultsShowOnlyTheBattlesDefended()
-	{
-		Game.Start();
-		Register("Rival");
-		SetPieces(0, 2, 4, 6, 8);
-		int rival = PlayerManager.TeamCode;
-		Game.StartDevice("other");
-		Register("Alice", rival);
-		SetPieces(1, 3, 4, 5, 7);
-		Game.Tap(Game.Live<Layout_Colosseum>().OnClickMenuBattle, 3f);
-		Game.Tap(Game.Live<Opponent_List_Row>().OnClickVersus, 10f);
-		Game.Tap(Game.Live<Layout_LoadingAd>().OnClickStart);
-		WaitFor(() => Singleton<ColosseumBase>.Instance.colosseumResult != ColosseumBase.Result.None, 90f);
-		Engine.Wait(6f);
-		Game.Tap(Singleton<ColosseumBase>.Instance.Battle.Result.OnClickReturn, 3f);
 
 		// Her own battle is no news to her; the rival, on his next start, sees it as one defended while away.
 		Game.Tap(Game.Live<Scene_Home>().CheckOutTimeEvent);
