@@ -313,25 +313,25 @@ public class BattleCalc
 
 		// 武器レベルでの補正倍率
 		float level_mag = 1.0f;
-		// level and GetLevelCap are both used with integer division here. Any level below the cap
-		// gives a ratio of 0, so only the 2.5 branch at or above the cap can take effect.
+		// level is divided by GetLevelCap as a float, so a level below the cap picks a bonus
+		// from its ratio to the cap, and the 2.5 branch applies at or above the cap.
 		if (_item_data.level >= _item_data.GetLevelCap(false))
 		{
 			level_mag = 2.5f;
 		}
-		else if (_item_data.level / _item_data.GetLevelCap(false) > 0.9f)
+		else if ((float)_item_data.level / _item_data.GetLevelCap(false) > 0.9f)
 		{
 			level_mag = 2.0f;
 		}
-		else if (_item_data.level / _item_data.GetLevelCap(false) > 0.8f)
+		else if ((float)_item_data.level / _item_data.GetLevelCap(false) > 0.8f)
 		{
 			level_mag = 1.6f;
 		}
-		else if (_item_data.level / _item_data.GetLevelCap(false) > 0.6f)
+		else if ((float)_item_data.level / _item_data.GetLevelCap(false) > 0.6f)
 		{
 			level_mag = 1.4f;
 		}
-		else if (_item_data.level / _item_data.GetLevelCap(false) > 0.5f)
+		else if ((float)_item_data.level / _item_data.GetLevelCap(false) > 0.5f)
 		{
 			level_mag = 1.2f;
 		}
@@ -363,9 +363,9 @@ public class BattleCalc
 				
 			}
 			else if(
-				(_item_data.ItemData.element == ExcelData_Item.Element.WIND && _enemy_data.element == ExcelData_Enemy.Element.WATER) ||
-				(_item_data.ItemData.element == ExcelData_Item.Element.FIRE && _enemy_data.element == ExcelData_Enemy.Element.WIND) ||
-				(_item_data.ItemData.element == ExcelData_Item.Element.WATER && _enemy_data.element == ExcelData_Enemy.Element.FIRE)
+				(_item_data.ItemData.element == ExcelData_Item.Element.WIND && _enemy_data.element == ExcelData_Enemy.Element.FIRE) ||
+				(_item_data.ItemData.element == ExcelData_Item.Element.FIRE && _enemy_data.element == ExcelData_Enemy.Element.WATER) ||
+				(_item_data.ItemData.element == ExcelData_Item.Element.WATER && _enemy_data.element == ExcelData_Enemy.Element.WIND)
 			)
 			{
 				// 弾かれた処理
