@@ -647,8 +647,8 @@ public class BattleManager : CommonLib.Singleton<BattleManager> {
                 {
                     int dmg = BattleCalc.DamageEnemy(PlayerManager.FriendData.Status, EnemyManager.Data, PlayerManager.FriendData.MainWeapon, true, false, 1);
 
-                    // The friend's damage gets no skill multiplier here. skillAttackMag is only
-                    // logged.
+                    // The friend's damage is scaled by the skill multiplier worked out above.
+                    dmg = Mathf.FloorToInt(dmg * skillAttackMag);	//スキルでの攻撃力の倍率
                     dmg = Mathf.FloorToInt(dmg / (cnt + 1));               // 攻撃回数で割り振り計算
                     friend_attack_num++;
 
