@@ -135,7 +135,7 @@ public class ColosseumPieceSelect : MonoBehaviour
         }
 
         SetNumLabel.text = "残り配置可能数：" + SetNum;
-        CommonLib.Singleton<ColosseumBase>.Instance.Setting.Layout[_glid.Number - 1] = _weapon;
+        CommonLib.Singleton<ColosseumBase>.Instance.Setting.Layout[_glid.Number - 1] = ColosseumBase.Weapon.Hand;
     }
 
     /// <summary>
