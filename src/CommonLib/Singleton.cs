@@ -44,7 +44,7 @@ namespace CommonLib
 		{
 			// A later copy destroys its whole GameObject, not just the component, so the first
 			// instance is kept.
-			if (instance != null)
+			if (instance != null && instance != this)
 			{
 				Destroy(gameObject);
 			}
