@@ -238,7 +238,7 @@ public class DialogEventPage : DialogBase
 
 			// ダミー表示の当たり大きさ
 			float add_y = ( DUMMY_SIZE_HEIGHT > ( Mathf.Abs( LIST_OFFSET_Y ) * scroll_value_step ) ) ?
-				DUMMY_SIZE_HEIGHT + ( ( Mathf.Abs( LIST_OFFSET_Y ) * scroll_value_step ) - DUMMY_SIZE_HEIGHT ) : DUMMY_SIZE_HEIGHT;
+				DUMMY_SIZE_HEIGHT : DUMMY_SIZE_HEIGHT + ( ( Mathf.Abs( LIST_OFFSET_Y ) * scroll_value_step ) - DUMMY_SIZE_HEIGHT );
 
 			sp_dummy.SetRect( 0 , 0 , DUMMY_SIZE_WIDTH , add_y );
 			sp_dummy.transform.SetLocalPositionX( -50 );
