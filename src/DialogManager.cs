@@ -133,6 +133,9 @@ public class DialogManager : Singleton<DialogManager>
     bool is_open;
     public bool IsOpen { get { return is_open; } set { is_open = value; } }
 
+    // Counts calls to Open, so a close delay can tell whether another dialog opened after it.
+    int open_serial = 0;
+
     bool is_disp_chain = false;
 
     // いま何かダイアログが表示されているかどうか
@@ -484,8 +487,11 @@ public class DialogManager : Singleton<DialogManager>
     void Open(Type _type)
     {
         is_open = true;
+        open_serial++;
 
         // Set directly rather than tweened, so the backdrop appears at once.
+        TweenAlpha running_fade = sp_fade_back.GetComponent<TweenAlpha>();
+        if (running_fade != null) running_fade.enabled = false;
         sp_fade_back.alpha = WindowDefine.COMMON_OPEN_FADE_ALPHA;
         array_root_dialog[(int)_type]._CommonOpen();
         iTween.ScaleTo(array_root_dialog[(int)_type].gameObject
@@ -517,17 +523,19 @@ public class DialogManager : Singleton<DialogManager>
         }
 
 
+        int close_serial = open_serial;
+
         // The delay equals the shrink duration, so the dialog is deactivated only after it has
         // visibly shrunk.
         TaskManager.WaitAfterExec(WindowDefine.COMMON_DIALOG_SPPED, () =>
             {
                 array_root_dialog[(int)_type].gameObject.SetActive(false);
 
-                is_open = false;
+                if (close_serial == open_serial) is_open = false;
 
                 // The next queued message opens before _act runs, so the callback already sees
                 // is_open as true again.
-                if(queue_dialog.Count > 0)
+                if(!is_open && queue_dialog.Count > 0)
                 {
                     CommonQueueData queue_data = queue_dialog.Dequeue();
 
