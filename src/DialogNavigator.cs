@@ -38,6 +38,7 @@ public class DialogNavigator : DialogBase
     bool is_init = false;
 
     String current_text = "";
+    Coroutine co_text_writer = null;
 
     readonly float in_x = 353;
     readonly float out_x = 500;
@@ -296,6 +297,7 @@ public class DialogNavigator : DialogBase
                                 }
                                 else
                                 {
+                                    sp_face_fix.enabled = false;
                                     sp_face_fix_pattern.enabled = true;
                                     sp_face_fix_pattern.spriteName = "navigator_joy" + rand;
                                 }
@@ -380,7 +382,9 @@ public class DialogNavigator : DialogBase
         }
 
         current_text = current_data.text.Replace("<player>", PlayerManager.Name);
-        StartCoroutine(TextWriter(current_text));
+        if (co_text_writer != null)
+            StopCoroutine(co_text_writer);
+        co_text_writer = StartCoroutine(TextWriter(current_text));
     }
 
     public void OnClickClose()
@@ -419,6 +423,7 @@ public class DialogNavigator : DialogBase
         }
 
         // 배경 밝기
+        is_wait = true;
         TweenAlpha ta_bg = TweenAlpha.Begin(sp_fade.gameObject, WindowDefine.COMMON_DIALOG_SPPED, 0f);
         ta_bg.ignoreTimeScale = false;
 
@@ -449,7 +454,7 @@ public class DialogNavigator : DialogBase
     public override void DoUpdate()
     {
         // Only the Smile face animates each frame. The other faces are static sprites.
-        if (current_data.char_type == ExcelData_Navigator.CharType.Navi)
+        if (current_data != null && current_data.char_type == ExcelData_Navigator.CharType.Navi)
         {
             switch (current_data.face)
             {
