@@ -24,6 +24,7 @@ public class DialogNetworkConnect : DialogBase
     //通信時間稼ぎ
     public GameObject obj_buttons_root = null;
     private TweenAlpha tw_buttons_alpha = null;
+    private int open_serial = 0;
 
     public void SetCallBack(NiftyNetwork.CallBackData _callback)
     {
@@ -36,6 +37,7 @@ public class DialogNetworkConnect : DialogBase
     /// </summary>
     public void Open(bool close)
     {
+        open_serial++;
         close_bt.SetActive(close);
         title_bt.SetActive(!close);
 
@@ -80,10 +82,14 @@ public class DialogNetworkConnect : DialogBase
                 "easetype", iTween.EaseType.easeInBack));
 
         // Deactivation waits for the shrink animation to finish, so the dialog stays visible until
-        // it reaches zero scale.
+        // it reaches zero scale. It is skipped if the dialog was reopened in the meantime.
+        int serial = open_serial;
         TaskManager.WaitAfterExec(WindowDefine.COMMON_DIALOG_SPPED, () =>
             {
-                root_dialog.gameObject.SetActive(false);
+                if (serial == open_serial)
+                {
+                    root_dialog.gameObject.SetActive(false);
+                }
             });
 
         // Re-registers the back action so a later close request hides the dialog and runs this
