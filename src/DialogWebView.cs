@@ -172,6 +172,7 @@ public class DialogWebView : DialogBase
         // 待機開放
         if (openCheckCount > 10)
         { 
+            loadFlg = false;
             OnClickClose();
             CancelInvoke("Open");
         }
