@@ -163,11 +163,11 @@ public class EnemyManager : Singleton<EnemyManager>
 		if (max_parts <= 0)return 0.0f;
 
 		int dead_cnt = 0;
-		// Health is split into one more share than there are live parts, so the parts break one
-		// share at a time and the core keeps the last share. Example: hp_max 400 with 3 live parts
+		// Health is split into one more share than there are parts, so the parts break one
+		// share at a time and the core keeps the last share. Example: hp_max 400 with 3 parts
 		// gives hp_parts 100; breaking starts below 300, and at hp_current 150 one part counts as
 		// alive, so 2 break now.
-		int hp_parts = hp_max / (max_parts + 1);
+		int hp_parts = hp_max / (Data.parts_is_dead.Length + 1);
 		if(hp_parts * max_parts > hp_current)
 		{
 			//デッド数算出
