@@ -249,10 +249,10 @@ public class ExcelData_Nickname
 			NicknameList list = cell_list[i];
 			for(int j = 0; j < list.list_nickname_data.Count; ++j)
 			{
-				// Matches against the coloured Name, so _nickname must be in that form to match.
-				if(list.list_nickname_data[j].Name == _nickname)
+				// Matches against either the raw name or the coloured Name.
+				if(list.list_nickname_data[j].OrignName == _nickname || list.list_nickname_data[j].Name == _nickname)
 				{
-					return list.list_nickname_data[j].is_rare == false ? StringTable.DIALOG_NICKNAME_NORMAL_COLOR.Replace("<nickname>", _nickname) : StringTable.DIALOG_NICKNAME_RARE_COLOR.Replace("<nickname>", _nickname);
+					return list.list_nickname_data[j].Name;
 				}
 			}
 		}
