@@ -24,7 +24,7 @@ public class LocalHTMLSceneManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Reuses the WebView object if present but adds a new UniWebView component on every call.
+	/// Reuses the WebView object and its UniWebView component if present.
 	/// </summary>
 	private UniWebView CreateWebView()
 	{
@@ -33,7 +33,11 @@ public class LocalHTMLSceneManager : MonoBehaviour
 		{
 			webObj = new GameObject("WebView");
 		}
-        UniWebView webView = webObj.AddComponent<UniWebView>();
+        UniWebView webView = webObj.GetComponent<UniWebView>();
+        if (webView == null)
+        {
+            webView = webObj.AddComponent<UniWebView>();
+        }
         webView.toolBarShow = true;
 
         return webView;
