@@ -3006,7 +3006,9 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 							else
 							{
 								requestList[0].RemoveRangeFromList(FIELD_FRIEND_REQUEST_LIST, new string[] { userId });
+								string[] myFriendData = friendData;
 								requestList[0][FIELD_FRIEND_DATA_NUM] = CheckFriendDataNum(requestList);
+								friendData = myFriendData;
 								requestList[0].SaveAsync((NCMBException e4) =>
 								{
 									if (e4 != null)
@@ -3086,7 +3088,9 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 							else
 							{
 								receiveList[0].RemoveRangeFromList(FIELD_FRIEND_RECEIVE_LIST, new string[] { userId });
+								string[] myFriendData = friendData;
 								receiveList[0][FIELD_FRIEND_DATA_NUM] = CheckFriendDataNum(receiveList);
+								friendData = myFriendData;
 								receiveList[0].SaveAsync((NCMBException e4) =>
 								{
 									if (e4 != null)
@@ -3164,7 +3168,9 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 							else
 							{
 								friendList2[0].RemoveRangeFromList(FIELD_FRIEND_LIST, new string[] { userId });
+								string[] myFriendData = friendData;
 								friendList2[0][FIELD_FRIEND_DATA_NUM] = CheckFriendDataNum(friendList2);
+								friendData = myFriendData;
 								friendList2[0].SaveAsync((NCMBException e4) =>
 								{
 									if (e4 != null)
@@ -4230,7 +4236,7 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 		{
 			query.WhereEqualTo(FIELD_TEAM, argData.eventData.team);
 		}
-		query.WhereNotEqualTo(FIELD_POINT, 0);
+		query.WhereGreaterThan(FIELD_POINT, SaveDataManager.ColosseumEvent5PointCnt);
 		query.OrderByDescending(FIELD_POINT);
 		query.AddAscendingOrder("updateDate");
 		query.CountAsync((int count, NCMBException e) =>
@@ -4249,7 +4255,7 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 				}
 				if (returnData.eventData.num == -1)
 				{
-					returnData.eventData.num = count;
+					returnData.eventData.num = (count == -1) ? -1 : count + 1;
 				}
 				AccessSuccess();
 			}
