@@ -585,7 +585,7 @@ public class PlayerManager : CommonLib.Singleton<PlayerManager>
 
 			// The network is told the refill amount before the local value is raised, because the
 			// difference is taken against the old stamina.
-			NiftyNetwork.Instance.StaminaHealed( CalcCurrentStamina() - SaveDataManager.Stamina, true );
+			if( SaveDataManager.Stamina <= CalcCurrentStamina() ){ NiftyNetwork.Instance.StaminaHealed( CalcCurrentStamina() - SaveDataManager.Stamina, true ); }
 
 			// Only raise stamina up to the new maximum. A value already above it, for example from
 			// items, is left alone.
