@@ -6,12 +6,12 @@ public class PressToCall : MonoBehaviour {
 	public Action act_press;
 
 	 /// <summary>
-	 /// NGUI sends OnPress on both press and release, and _is_down is ignored, so act_press runs
-	 /// twice per tap.
+	 /// NGUI sends OnPress on both press and release, and act_press runs only on press,
+	 /// once per tap.
 	 /// </summary>
 	 void OnPress(bool _is_down)
 	{
-		if(act_press != null)
+		if(_is_down && act_press != null)
 			act_press();
 	}
 }
