@@ -248,10 +248,29 @@ public class Quest_Friend_Row : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Returns the weapon entry shown in the given slot, counting only non-empty entries as in _SetData.
+	/// </summary>
+	private string _GetWeaponData(int slot)
+	{
+		foreach( string weapon_data in array_weapon_data )
+		{
+			if( string.IsNullOrEmpty(weapon_data) == true )
+				continue;
+			if( slot == 0 )
+				return weapon_data;
+			slot--;
+		}
+		return null;
+	}
+	
 	public void OnClickWeapon1()
 	{
-		// This parses weapon entry 0 with the same '/' field layout used in _SetData.
-		string[] array_weapon_data_status = array_weapon_data[0].Split('/');
+		// This parses the weapon shown in slot 0 with the same '/' field layout used in _SetData.
+		string weapon_data = _GetWeaponData(0);
+		if( weapon_data == null )
+			return;
+		string[] array_weapon_data_status = weapon_data.Split('/');
 		Item._Data temp_data = new Item._Data();
 		temp_data.item_id        = int.Parse(array_weapon_data_status[NetworkDataDefine.WEAPON_DATA_ID]);
 		temp_data.level          = int.Parse(array_weapon_data_status[NetworkDataDefine.WEAPON_DATA_LEVEL]);
@@ -264,7 +283,10 @@ public class Quest_Friend_Row : MonoBehaviour
 	
 	public void OnClickWeapon2()
 	{
-		string[] array_weapon_data_status = array_weapon_data[1].Split('/');
+		string weapon_data = _GetWeaponData(1);
+		if( weapon_data == null )
+			return;
+		string[] array_weapon_data_status = weapon_data.Split('/');
 		Item._Data temp_data = new Item._Data();
 		temp_data.item_id        = int.Parse(array_weapon_data_status[NetworkDataDefine.WEAPON_DATA_ID]);
 		temp_data.level          = int.Parse(array_weapon_data_status[NetworkDataDefine.WEAPON_DATA_LEVEL]);
@@ -277,7 +299,10 @@ public class Quest_Friend_Row : MonoBehaviour
 	
 	public void OnClickWeapon3()
 	{
-		string[] array_weapon_data_status = array_weapon_data[2].Split('/');
+		string weapon_data = _GetWeaponData(2);
+		if( weapon_data == null )
+			return;
+		string[] array_weapon_data_status = weapon_data.Split('/');
 		Item._Data temp_data = new Item._Data();
 		temp_data.item_id        = int.Parse(array_weapon_data_status[NetworkDataDefine.WEAPON_DATA_ID]);
 		temp_data.level          = int.Parse(array_weapon_data_status[NetworkDataDefine.WEAPON_DATA_LEVEL]);
