@@ -343,7 +343,7 @@ public class Scene_Home:Singleton<Scene_Home>
             var data = DatabaseManager.DungeonAreaEvent.GetList( 7 ); // IDは何でもいい
 
             // ボス：＠の出現条件が解放されました。
-            if( set_idx < data.list_dungeon_area_data.Count  )
+            if( set_idx >= 0 && set_idx < data.list_dungeon_area_data.Count  )
             {
                 DialogManager.Instance.OpenCommonMessage( DialogCommonMessage.Type.Simple_Close ,
                                                          StringTable.LAYOUT_QUEST_DUNGEON_BOSS_AREA_RELEASE
@@ -426,7 +426,7 @@ public class Scene_Home:Singleton<Scene_Home>
     public void CheckOutTimeEvent()
     {
         // ベータプレイ
-        if( SaveDataManager.Instance.IsCheckInpuptSerial( "gLxAG8" ) )
+        if( SaveDataManager.Instance.IsCheckInpuptSerial( "gLxAG8" ) && !SaveDataManager.Instance.IsCheckInpuptSerial( "u6KKUE" ) )
         {
             // The beta-play reward is granted only while its nickname is still unconfirmed (-1),
             // so each serial pays out once.
