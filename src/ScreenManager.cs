@@ -250,6 +250,11 @@ public class ScreenManager : CommonLib.Singleton<ScreenManager>
 		}
 
 		TouchBlock(_is_enable);
+
+		if (_act != null)
+		{
+			_act();
+		}
 	}
 
 	//--------------------------------------------------
