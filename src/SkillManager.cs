@@ -714,13 +714,12 @@ public class SkillManager :CommonLib.Singleton<SkillManager>
 				for(int i = 1;i < array_goldper.Length;i++)
 				{
 					int rate = Mathf.FloorToInt(arrayBaseper[i] * add_bonus);
-					array_goldper[i] += rate;
-					add_per += rate;
+					array_goldper[i] = Mathf.Max(array_goldper[i], rate);
+					add_per += array_goldper[i];
 				}
 					
-				// Slot 0 is overwritten on every skill using only that skill's added total, not
-				// the running sum.
-				array_goldper[0] = 100 - add_per - arrayBaseper[0];
+				// Slot 0 takes what the other slots leave of 100.
+				array_goldper[0] = 100 - add_per;
 					
 
 			}
@@ -1398,7 +1397,7 @@ public class SkillManager :CommonLib.Singleton<SkillManager>
 
         float probability = 0.1f;
 		float dmgRate = 1f;
-		float[] _gurd_Probability = new float[3]{0.1f,0.7f,0.5f};
+		float[] _gurd_Probability = new float[3]{0.9f,0.7f,0.5f};
 
 		CheckSkillDataListFriend();
 
