@@ -383,7 +383,7 @@ namespace SolriLio {
 
         void Awake () {
             //既に生成済みかチェック
-            if(instance != null) {
+            if(instance != null && instance != this) {
                 Destroy(gameObject);
                 return;
             }
