@@ -41,8 +41,8 @@ public class Status_Player : Status_Base
 		level = _tmp.level;
 		exp = _tmp.exp;
 		status_point_free = _tmp.status_point_free;
-		// The allocation array is shared with _tmp, so edits through either instance affect both.
-		array_status_point_alloc = _tmp.array_status_point_alloc;
+		// The allocation array is copied from _tmp, so edits through either instance stay separate.
+		array_status_point_alloc = (int[])_tmp.array_status_point_alloc?.Clone();
 	}
 
 	public void CalcUpdate()
