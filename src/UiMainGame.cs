@@ -911,10 +911,9 @@ public class UiMainGame : Singleton<UiMainGame>
 			frame.color = color_frame_def;
 		}
 		for (int i = 0; i < array_sp_menu_frame.Length; i++) {
-			// A frame counts as enabled only while its colour is exactly white; every other frame,
-			// including one already holding a danger or ailment colour, is given the disabled
-			// colour of the current palette.
-			array_sp_menu_frame [i].color = array_sp_menu_frame [i].color == Color.white ? color_frame_def : color_frame_disable;
+			// A frame counts as enabled while its button collider is enabled; every other frame
+			// is given the disabled colour of the current palette.
+			array_sp_menu_frame [i].color = array_menu_button_col [i].enabled ? color_frame_def : color_frame_disable;
 		}
 		SetWeaponData ();
 	}
