@@ -513,9 +513,9 @@ public class Window_Equip : CommonLib.Singleton<Window_Equip> {
 			break;
 		case RootType.Item:
 			// The item grid is rebuilt, not refreshed, because the count may change; SetRoot
-			// resets the scroll indices to match.
-			Singleton<Window_Equip>.instance.CreateInventoryItem();
+			// resets the scroll indices first so the rebuild starts from the home layout.
 			Singleton<Window_Equip>.instance.SetRoot(RootType.Item);
+			Singleton<Window_Equip>.instance.CreateInventoryItem();
 			break;
 		}
 
@@ -587,6 +587,9 @@ public class Window_Equip : CommonLib.Singleton<Window_Equip> {
 		SetPlayerEquip();
 
 		// スタイル調整（スクロールビュー下部に行かない分、スクロールバーが小さくなるのを防ぐ）
+		Singleton<Window_Equip>.instance.scroll_idx = 0;
+		Singleton<Window_Equip>.instance.list_top_idx = 0;
+		Singleton<Window_Equip>.instance.list_bottom_idx = ROW_LINE_NUM - 1;
 		Singleton<Window_Equip>.instance.scroll_view.ResetPosition();
 		for(int i = 0; i < Singleton<Window_Equip>.instance.list_row.Count; ++i) {
 			CommonLib.TransformExtension.SetLocalPosition(Singleton<Window_Equip>.instance.list_row[i].transform, (INVENTORY_EQUIP_START_X + INVENTORY_OFFSET * (i % ROW_COLUMN_NUM)), INVENTORY_EQUIP_START_Y - INVENTORY_OFFSET * (i / ROW_COLUMN_NUM), 0);
