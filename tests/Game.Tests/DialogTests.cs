@@ -44,4 +44,26 @@ public class DialogTests
 		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 2f);
 		Assert.Equal(new[] { "first", "second" }, said);
 	}
+
+	[Fact]
+	public void ADialogOpenedWhileAnotherShrinksAwayKeepsTheBackdropAndMessagesWait()
+	{
+		Game.Start();
+		DialogManager dm = DialogManager.Instance;
+		dm.OpenSortSetting(() => { });
+		Engine.Wait(1f);
+		// The sort dialog is closed, and before it has shrunk away the settings open.
+		Game.Tap(Game.Live<DialogSortSetting>().OnClickEnter, 0.1f);
+		dm.OpenSystemSetting();
+		Engine.Wait(1f);
+		Assert.True(dm.IsOpen);
+		Assert.Equal(WindowDefine.COMMON_OPEN_FADE_ALPHA, dm.sp_fade_back.alpha);
+
+		dm.OpenCommonMessage(DialogCommonMessage.Type.OK, "later", () => { });
+		Engine.Wait(1f);
+		Assert.Empty(Object.FindObjectsOfType<DialogCommonMessage>());
+		Game.Tap(Game.Live<DialogSystemSetting>().OnClickClose, 2f);
+		Assert.Equal("later", Game.Live<DialogCommonMessage>().label_message.text);
+		Assert.True(Game.Live<DialogCommonMessage>().gameObject.activeSelf);
+	}
 }

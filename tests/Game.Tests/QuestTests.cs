@@ -112,6 +112,39 @@ public class QuestTests
 		PlayerManager.Instance.SetMpCurrent(5);
 		Assert.Contains(BattleCalc.DamageEnemy(player, enemy, wand), Rolls((int)(centre * (spell / 10)), enemy.atk / 32, enemy.atk / 16, 1.5f));
 		Assert.Equal(5, PlayerManager.MpCurrent);
+
+		// The wand one level under its cap (past nine tenths of it) does twice the spell.
+		wand.level = wand.GetLevelCap(false) - 1;
+		PlayerManager.Instance.SetMpCurrent(50);
+		Assert.Contains(BattleCalc.DamageEnemy(player, enemy, wand), Rolls((int)(centre * (int)(spell * 2f)), enemy.atk / 32, enemy.atk / 16, 1.5f));
+		// A fire sword on a water enemy: six tenths of atk less half the defence.
+		Item._Data sword = new Item._Data { item_id = 100, level = 1 };
+		enemy.element = ExcelData_Enemy.Element.WATER;
+		int cut = player.atk - Mathf.FloorToInt((enemy.def + enemy.offset_def) * 0.5f);
+		Assert.Contains(BattleCalc.DamageEnemy(player, enemy, sword), Rolls((int)(centre * (int)(cut * 0.6f)), enemy.atk / 32, enemy.atk / 16, 1.5f));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AHydrasHeadsBreakOneShareOfItsHealthAtATime()
+	{
+		Game.Start();
+		Game.SignUp("Hero");
+		Game.CloseNavigator();
+		MainGameManager.Instance.dungeon_map.enemyInfoList[0].enemyId = 110;
+		Game.Tap(Ui.OnClickActionCenter, 3f);
+		Game.CloseNavigator();
+		EnemyManager hydra = EnemyManager.Instance;
+		Assert.Equal(2, EnemyManager.Data.partsCnt);
+
+		// Health is three shares, one a head. Just under half left: one head breaks, and the next
+		// check at the same health breaks none.
+		hydra.SetDamage(hydra.Hp_Max - (hydra.Hp_Max / 2 - 1));
+		Engine.Wait(1f);
+		hydra.PartsDeadCheck();
+		Engine.Wait(2f);
+		hydra.PartsDeadCheck();
+		Assert.Single(EnemyManager.Data.parts_is_dead, true);
 		Assert.Empty(Engine.Exceptions);
 	}
 
