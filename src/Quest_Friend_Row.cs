@@ -95,7 +95,7 @@ public class Quest_Friend_Row : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// 詳細を出すとバグになるので#9017で応急処置
+	/// 詳細を出すとバグになるので応急処置
 	/// </summary>
 	public void SetBattleFriendLayout()
 	{
@@ -169,7 +169,7 @@ public class Quest_Friend_Row : MonoBehaviour
 	{
         label_level.text = StringTable.PARAM_LEVEL + level;
 		label_name.text = user_name;
-		//#9589 name 二つ名
+		// name 二つ名
 		label_nickname.text = nick_name;
 		
 		//武器情報
