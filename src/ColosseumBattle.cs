@@ -58,10 +58,10 @@ public class ColosseumBattle : MonoBehaviour
 				this.hp = 100f;
 				if (Singleton<ColosseumBase>.Instance.mode == ColosseumBase.Mode.BOSS)
 				{
-					string @string = PlayerPrefs.GetString(ColosseumSetting.DEFINE_LAYOUT_EVENT3, string.Empty);
+					string savedLayout = PlayerPrefs.GetString(ColosseumSetting.DEFINE_LAYOUT_EVENT3, string.Empty);
 					// With no saved boss layout, each slot is Hand to Shield at random; Special
 					// never appears here.
-					if (@string == null || @string == string.Empty)
+					if (savedLayout == null || savedLayout == string.Empty)
 					{
 						for (int i = 0; i < this.layout.Length; i++)
 						{
@@ -72,13 +72,13 @@ public class ColosseumBattle : MonoBehaviour
 					{
 						// Saved layouts must hold at least nine comma-separated integers, or Split
 						// or int.Parse throws.
-						string[] array = @string.Split(new char[]
+						string[] values = savedLayout.Split(new char[]
 						{
 							','
 						});
 						for (int j = 0; j < this.layout.Length; j++)
 						{
-							this.layout[j] = (ColosseumBase.Weapon)int.Parse(array[j]);
+							this.layout[j] = (ColosseumBase.Weapon)int.Parse(values[j]);
 						}
 					}
 				}
@@ -91,13 +91,13 @@ public class ColosseumBattle : MonoBehaviour
 				}
 				else
 				{
-					string[] array2 = SaveDataManager.ColosseumData.Split(new char[]
+					string[] values = SaveDataManager.ColosseumData.Split(new char[]
 					{
 						','
 					});
 					for (int l = 0; l < this.layout.Length; l++)
 					{
-						this.layout[l] = (ColosseumBase.Weapon)int.Parse(array2[l]);
+						this.layout[l] = (ColosseumBase.Weapon)int.Parse(values[l]);
 					}
 				}
 			}
@@ -138,13 +138,13 @@ public class ColosseumBattle : MonoBehaviour
 				}
 				else
 				{
-					string[] array3 = PlayerPrefs.GetString(ColosseumBattle.DEFINE_COLOSSEUM_RIVAL_DATA, string.Empty).Split(new char[]
+					string[] values = PlayerPrefs.GetString(ColosseumBattle.DEFINE_COLOSSEUM_RIVAL_DATA, string.Empty).Split(new char[]
 					{
 						','
 					});
 					for (int n = 0; n < this.layout.Length; n++)
 					{
-						this.layout[n] = (ColosseumBase.Weapon)int.Parse(array3[n]);
+						this.layout[n] = (ColosseumBase.Weapon)int.Parse(values[n]);
 					}
 				}
 			}
@@ -152,8 +152,7 @@ public class ColosseumBattle : MonoBehaviour
 
 		public float CalcStrength(int _power)
 		{
-			float num = (float)_power;
-			return num * 0.001f;
+			return _power * 0.001f;
 		}
 
 		public int BossPower()
@@ -161,10 +160,9 @@ public class ColosseumBattle : MonoBehaviour
 			// Boss power is the player's total power raised 1% per boss level above the player's
 			// level, e.g. power 2000, boss level 30, player level 20 gives 2200; a lower boss
 			// level lowers it.
-			int num = PlayerPrefs.GetInt(ColosseumBattle.DEFINE_COLOSSEUM_EVENT3_BOSS_LEVEL) - PlayerManager.BaseStatus.level;
-			float num2 = (float)Singleton<PlayerManager>.Instance.GetTotalPower();
-			float num3 = num2 + num2 * ((float)num * 0.01f);
-			return (int)num3;
+			int levelGap = PlayerPrefs.GetInt(ColosseumBattle.DEFINE_COLOSSEUM_EVENT3_BOSS_LEVEL) - PlayerManager.BaseStatus.level;
+			float totalPower = Singleton<PlayerManager>.Instance.GetTotalPower();
+			return (int)(totalPower + totalPower * (levelGap * 0.01f));
 		}
 
 		public float BossMaxHP()
@@ -176,16 +174,16 @@ public class ColosseumBattle : MonoBehaviour
 		{
 			// A stored value of 0 or below means no saved health, so the boss starts full; saved
 			// health is clamped to maxHp, so maxHp must be set before this call.
-			float @float = PlayerPrefs.GetFloat(ColosseumBattle.DEFINE_COLOSSEUM_EVENT3_BOSS_HP, 0f);
-			if (@float <= 0f)
+			float hp = PlayerPrefs.GetFloat(ColosseumBattle.DEFINE_COLOSSEUM_EVENT3_BOSS_HP, 0f);
+			if (hp <= 0f)
 			{
-				@float = this.CalcHp();
+				hp = this.CalcHp();
 			}
-			if (@float > this.maxHp)
+			if (hp > this.maxHp)
 			{
-				@float = this.maxHp;
+				hp = this.maxHp;
 			}
-			return @float;
+			return hp;
 		}
 
 		/// <summary>
@@ -193,14 +191,14 @@ public class ColosseumBattle : MonoBehaviour
 		/// </summary>
 		public float CalcHp()
 		{
-			int @int = PlayerPrefs.GetInt(ColosseumBattle.DEFINE_COLOSSEUM_EVENT3_BOSS_LEVEL, 1);
-			return (float)(100 + (@int - 1) * 3);
+			int level = PlayerPrefs.GetInt(ColosseumBattle.DEFINE_COLOSSEUM_EVENT3_BOSS_LEVEL, 1);
+			return 100 + (level - 1) * 3;
 		}
 
 		public ColosseumBase.Weapon[] BossLayout()
 		{
 			// Layout of boss
-			int[] ary = new int[]
+			int[] weaponCounts = new int[]
 			{
 				0,
 				2,
@@ -209,95 +207,97 @@ public class ColosseumBattle : MonoBehaviour
 				1,
 				1
 			};
-			// num is how many of the nine slots get a weapon; the remaining slots stay 0 (Hand).
-			int num = 5;
-			int[] array = new int[9];
-			bool[] array2 = new bool[9];
-			int @int = PlayerPrefs.GetInt(ColosseumBattle.DEFINE_COLOSSEUM_EVENT3_BOSS_LEVEL, 1);
-			// num2 falls in 0..99; num3 and num4 set the chance that the count for weapon 5
-			// (Special) becomes 1 or 2, e.g. level 15: 0..40 gives 1, 41..60 gives 2, else 0.
-			int num2 = UnityEngine.Random.Range(0, 100);
-			int num3 = 50;
-			int num4 = 10;
-			if (@int < 10)
+			// slotCount is how many of the nine slots get a weapon; the remaining slots stay 0
+			// (Hand).
+			int slotCount = 5;
+			int[] slotWeapons = new int[9];
+			bool[] hasWeapon = new bool[9];
+			int level = PlayerPrefs.GetInt(ColosseumBattle.DEFINE_COLOSSEUM_EVENT3_BOSS_LEVEL, 1);
+			// roll falls in 0..99; oneSpecialChance and twoSpecialChance set the chance that the
+			// count for weapon 5 (Special) becomes 1 or 2, e.g. level 15: 0..40 gives 1, 41..60 gives
+			// 2, else 0.
+			int roll = UnityEngine.Random.Range(0, 100);
+			int oneSpecialChance = 50;
+			int twoSpecialChance = 10;
+			if (level < 10)
 			{
-				num3 = 30;
-				num4 = 5;
-				num = 5;
+				oneSpecialChance = 30;
+				twoSpecialChance = 5;
+				slotCount = 5;
 			}
-			else if (@int < 20)
+			else if (level < 20)
 			{
-				num3 = 40;
-				num4 = 20;
-				num = 5;
+				oneSpecialChance = 40;
+				twoSpecialChance = 20;
+				slotCount = 5;
 			}
-			else if (@int < 30)
+			else if (level < 30)
 			{
-				num3 = 50;
-				num4 = 30;
-				num = 5;
+				oneSpecialChance = 50;
+				twoSpecialChance = 30;
+				slotCount = 5;
 			}
-			else if (@int < 40)
+			else if (level < 40)
 			{
-				num3 = 50;
-				num4 = 50;
-				num = 5;
+				oneSpecialChance = 50;
+				twoSpecialChance = 50;
+				slotCount = 5;
 			}
-			else if (@int < 50)
+			else if (level < 50)
 			{
-				num3 = 50;
-				num4 = 50;
-				num = 5;
+				oneSpecialChance = 50;
+				twoSpecialChance = 50;
+				slotCount = 5;
 			}
-			else if (@int < 60)
+			else if (level < 60)
 			{
-				num3 = 50;
-				num4 = 50;
-				num = 5;
+				oneSpecialChance = 50;
+				twoSpecialChance = 50;
+				slotCount = 5;
 			}
-			else if (@int < 70)
+			else if (level < 70)
 			{
-				num3 = 0;
-				num4 = 100;
-				num = 6;
+				oneSpecialChance = 0;
+				twoSpecialChance = 100;
+				slotCount = 6;
 			}
-			else if (@int < 80)
+			else if (level < 80)
 			{
-				num3 = 0;
-				num4 = 100;
-				num = 6;
+				oneSpecialChance = 0;
+				twoSpecialChance = 100;
+				slotCount = 6;
 			}
-			else if (@int < 90)
+			else if (level < 90)
 			{
-				num3 = 0;
-				num4 = 100;
-				num = 6;
+				oneSpecialChance = 0;
+				twoSpecialChance = 100;
+				slotCount = 6;
 			}
-			else if (@int < 100)
+			else if (level < 100)
 			{
-				num3 = 0;
-				num4 = 100;
-				num = 6;
-			}
-			else
-			{
-				num3 = 0;
-				num4 = 100;
-				num = 7;
-			}
-			if (num2 <= num3)
-			{
-				ary[5] = 1;
-			}
-			else if (num2 <= num3 + num4)
-			{
-				ary[5] = 2;
+				oneSpecialChance = 0;
+				twoSpecialChance = 100;
+				slotCount = 6;
 			}
 			else
 			{
-				ary[5] = 0;
+				oneSpecialChance = 0;
+				twoSpecialChance = 100;
+				slotCount = 7;
 			}
-			// Fisher-Yates shuffle; the first num entries choose which slots get a weapon.
+			if (roll <= oneSpecialChance)
+			{
+				weaponCounts[5] = 1;
+			}
+			else if (roll <= oneSpecialChance + twoSpecialChance)
+			{
+				weaponCounts[5] = 2;
+			}
+			else
+			{
+				weaponCounts[5] = 0;
+			}
+			// Fisher-Yates shuffle; the first slotCount entries choose which slots get a weapon.
 			int[] order = new int[]
 			{
 				0,
@@ -311,47 +311,47 @@ public class ColosseumBattle : MonoBehaviour
 				8
 			};
 			System.Random random = new System.Random();
-			int num5 = order.Length;
-			while (num5 > 1)
+			int last = order.Length;
+			while (last > 1)
 			{
-				num5--;
-				int num6 = random.Next(num5 + 1);
-				int num7 = order[num6];
-				order[num6] = order[num5];
-				order[num5] = num7;
+				last--;
+				int pick = random.Next(last + 1);
+				int swap = order[pick];
+				order[pick] = order[last];
+				order[last] = swap;
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < slotCount; i++)
 			{
-				array2[order[i]] = true;
+				hasWeapon[order[i]] = true;
 			}
-			for (int j = 0; j < array2.Length; j++)
+			for (int j = 0; j < hasWeapon.Length; j++)
 			{
-				if (array2[j])
+				if (hasWeapon[j])
 				{
-					// Draws weapon kinds 1 to 5 from the remaining counts in ary. Seven slots at
-					// level 100 and above need every count, so the counts must sum to at least
-					// num.
-					int num8 = 0;
+					// Draws weapon kinds 1 to 5 from the remaining counts in weaponCounts. Seven slots
+					// at level 100 and above need every count, so the counts must sum to at least
+					// slotCount.
+					int tries = 0;
 					while (j < 1000)
 					{
-						int num9 = UnityEngine.Random.Range(1, ary.Length);
-						if (ary[num9] != 0)
+						int kind = UnityEngine.Random.Range(1, weaponCounts.Length);
+						if (weaponCounts[kind] != 0)
 						{
-							array[j] = num9;
-							array2[j] = false;
-							ary[num9]--;
+							slotWeapons[j] = kind;
+							hasWeapon[j] = false;
+							weaponCounts[kind]--;
 							break;
 						}
-						num8++;
+						tries++;
 					}
 				}
 			}
-			ColosseumBase.Weapon[] array3 = new ColosseumBase.Weapon[array.Length];
-			for (int k = 0; k < array.Length; k++)
+			ColosseumBase.Weapon[] layout = new ColosseumBase.Weapon[slotWeapons.Length];
+			for (int k = 0; k < slotWeapons.Length; k++)
 			{
-				array3[k] = (ColosseumBase.Weapon)array[k];
+				layout[k] = (ColosseumBase.Weapon)slotWeapons[k];
 			}
-			return array3;
+			return layout;
 		}
 	}
 
@@ -423,8 +423,7 @@ public class ColosseumBattle : MonoBehaviour
 		this.RivalData.Init(false);
 		// Rival strength becomes the average of both fighters, so the strength gap in each attack
 		// is half the raw difference.
-		float num = this.MyData.strength + this.RivalData.strength;
-		this.RivalData.strength = num / 2f;
+		this.RivalData.strength = (this.MyData.strength + this.RivalData.strength) / 2f;
 		Debug.Log("MyData.strength:" + this.MyData.strength);
 		Debug.Log("RivalData.strength:" + this.RivalData.strength);
 		this.Anime.Init();
