@@ -76,15 +76,15 @@ public class ScreenManager : CommonLib.Singleton<ScreenManager>
         {
             this.array_fps_log[this.log_idx] = this.count;
             this.log_idx = (this.log_idx + 1) % this.array_fps_log.Length;
-            int num = 0;
-            foreach (int num2 in this.array_fps_log)
+            int average = 0;
+            foreach (int sample in this.array_fps_log)
             {
-                num += num2;
+                average += sample;
             }
             // Integer division truncates, e.g. samples 60,59,60,58,59 sum to 296 and give an
             // average of 59.
-            num /= this.array_fps_log.Length;
-            this.label_fps.text = "FPS:" + this.count + " avg:" + num;
+            average /= this.array_fps_log.Length;
+            this.label_fps.text = "FPS:" + this.count + " avg:" + average;
             // The timer is reset to zero rather than reduced by one second, so any overshoot past
             // the second is dropped.
             this.time = 0f;
