@@ -339,8 +339,8 @@ public class Scene_Home:Singleton<Scene_Home>
 
             // The current dungeon index divided by 6, minus 1, gives the area index; e.g. index 18
             // gives 18 / 6 - 1 = 2. Integer division truncates, and indices below 6 give -1.
-            int set_idx = SaveDataManager.Instance.GetCurrentDungeonIdx(false) / 6-1; // エリアの数を算出
-            var data = DatabaseManager.DungeonAreaEvent.GetList( 7 ); // IDは何でもいい
+            int set_idx = SaveDataManager.Instance.GetCurrentDungeonIdx(false) / CommonDefine.EVENT_DUNGEON_BOSS_AREA_DIR - 1; // エリアの数を算出
+            var data = DatabaseManager.DungeonAreaEvent.GetList( CommonDefine.EVENT_DUNGEON_BOSS_AREA_IDX ); // IDは何でもいい
 
             // ボス：＠の出現条件が解放されました。
             if( set_idx >= 0 && set_idx < data.list_dungeon_area_data.Count  )
