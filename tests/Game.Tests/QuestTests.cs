@@ -68,12 +68,13 @@ public class QuestTests
 		Assert.Equal(area.list_enemy.Last().id, map.enemyInfoList[2].enemyId);
 	}
 
-	// Register, then the tutorial's first step: a Training Dummy to fight.
-	internal static void ToFirstBattle()
+	// Register, then the tutorial's first step: its enemy (or the given one) to fight.
+	internal static void ToFirstBattle(int enemyId = 0)
 	{
 		Game.Start();
 		Game.SignUp("Hero");
 		Game.CloseNavigator();
+		if (enemyId != 0) MainGameManager.Instance.dungeon_map.enemyInfoList[0].enemyId = enemyId;
 		Game.Tap(Ui.OnClickActionCenter, 3f);
 		Game.CloseNavigator();
 		Assert.True(MainGameManager.IsBattleState);
@@ -128,12 +129,7 @@ public class QuestTests
 	[Fact]
 	public void AHydrasHeadsBreakOneShareOfItsHealthAtATime()
 	{
-		Game.Start();
-		Game.SignUp("Hero");
-		Game.CloseNavigator();
-		MainGameManager.Instance.dungeon_map.enemyInfoList[0].enemyId = 110;
-		Game.Tap(Ui.OnClickActionCenter, 3f);
-		Game.CloseNavigator();
+		ToFirstBattle(110);
 		EnemyManager hydra = EnemyManager.Instance;
 		Assert.Equal(2, EnemyManager.Data.partsCnt);
 
