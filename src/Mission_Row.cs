@@ -171,7 +171,6 @@ public class Mission_Row : UnityEngine.MonoBehaviour {
 			for (int add = 0; add < item_num; add++) {
 				ItemManager.Add(item_data.id);
 			}
-			Singleton<SaveDataManager>.Instance.Save();
 			switch (root_type) {
 			case Layout_LegionBranch.RootType.Mission :
 				SaveDataManager.MissionData.AddNormalMission(mission_id);
@@ -180,6 +179,7 @@ public class Mission_Row : UnityEngine.MonoBehaviour {
 				SaveDataManager.MissionData.AddDailyMission(mission_id);
 				break;
 			}
+			Singleton<SaveDataManager>.Instance.Save();
 			Singleton<DialogManager>.Instance.OpenCommonMessage(DialogCommonMessage.Type.Simple_Close, message_dialog, delegate {
 				switch (root_type) {
 				case Layout_LegionBranch.RootType.Mission :

@@ -84,6 +84,17 @@ public class LegionTests
 		Assert.True(SaveDataManager.MissionData.IsNormalMissionClear(greetings.id));
 		Assert.DoesNotContain(Rows<Mission_Row>(), r => r.label_title.text == greetings.title);
 
+		// An item reward's clear is saved with the item: the next start does not offer it again.
+		ExcelData_Mission.MissionData defeat = DatabaseManager.Misson.cell_list[0].list_mission_data.First(m => m.achieve_type == ExcelData_Mission.AchieveType.ENEMY_DEFEAT);
+		AchievementManager.AddAchievementData(AchievementManager.Type.EnemyDefeat, defeat.achieve_num);
+		Game.Tap(Game.Live<Layout_LegionBranch>().OnClickNormalMissionTab);
+		Game.Tap(Rows<Mission_Row>().Single(r => r.label_title.text == defeat.title).OnClick);
+		CloseMessage();
+		Player("Hero", again: true);
+		Open(Game.Live<Scene_Home>().OnClickLegionBranch);
+		Assert.True(SaveDataManager.MissionData.IsNormalMissionClear(defeat.id));
+		Assert.Equal(1, ItemManager.GetItemCntAtId(defeat.item_id));
+
 		// Receiving everything at once does not give it again.
 		Game.Tap(Game.Live<Layout_LegionBranch>().OnClickCollectivelyReceive);
 		Assert.Equal(gold + greetings.item_num, SaveDataManager.Gold);
