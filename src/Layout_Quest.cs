@@ -846,7 +846,7 @@ public class Layout_Quest : Singleton<Layout_Quest>
                                 // full, before the local value changes. This is because the amount
                                 // is computed from the old stamina.
                                 Singleton<NiftyNetwork>.Instance.StaminaHealed(Singleton<PlayerManager>.Instance.CalcCurrentStamina() - SaveDataManager.Stamina, true);
-                                SaveDataManager.Stamina = SaveDataManager.Stamina + Singleton<PlayerManager>.Instance.CalcCurrentStamina();
+                                SaveDataManager.Stamina = Singleton<PlayerManager>.Instance.CalcCurrentStamina();
                                 CommonLib.Singleton<DialogManager>.Instance.ChainSet(false);
                                 CommonLib.Singleton<DialogManager>.Instance.OpenCommonMessage(
                                     DialogCommonMessage.Type.Simple_Close

@@ -68,6 +68,23 @@ public class QuestTests
 		Assert.Equal(area.list_enemy.Last().id, map.enemyInfoList[2].enemyId);
 	}
 
+	[Fact]
+	public void ShortOfStaminaAHundredOrbsRefillItToFull()
+	{
+		Game.Start();
+		Game.ToHome("Hero");
+		SaveDataManager.Stamina = 1;
+		SaveDataManager.Orb = 100;
+		Game.Tap(Scene_Home.Instance.OnClickQuest);
+		Game.CloseNavigator();
+		Game.Tap(Game.Live<Quest_Dungeon_Row>().OnClickSelf);
+		Game.Tap(Game.Live<Quest_Area_Row>().OnClickSelf);
+		Game.Tap(Game.Live<DialogCommonMessage>().OnClickPositive, 3f);
+		Assert.Equal(0, SaveDataManager.Orb);
+		Assert.Equal(PlayerManager.Instance.CalcCurrentStamina(), SaveDataManager.Stamina);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	// Register, then the tutorial's first step: its enemy (or the given one) to fight.
 	internal static void ToFirstBattle(int enemyId = 0)
 	{
