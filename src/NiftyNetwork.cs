@@ -2134,9 +2134,10 @@ public class NiftyNetwork : Singleton<NiftyNetwork> {
 				eventStart = DateTime.ParseExact(eventStartStr, "yyyy/MM/dd HH:mm", System.Globalization.DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault);
 				eventEnd = DateTime.ParseExact(eventEndStr, "yyyy/MM/dd HH:mm", System.Globalization.DateTimeFormatInfo.InvariantInfo, System.Globalization.DateTimeStyles.NoCurrentDateDefault);
 				int platform_int = 0;
-				platform_int = returnData.serverData.android;
-				returnData.serverData.message = Convert.ToString(objectList[0]["message_android"]);
-				returnData.serverData.statusKind = (STATUS_KIND)Enum.ToObject(typeof(STATUS_KIND), Convert.ToInt32(objectList[0]["status_android"]));
+				string platform_name = (platform == PLATFORM_KIND.iOS) ? "iOS" : "android";
+				platform_int = (platform == PLATFORM_KIND.iOS) ? returnData.serverData.ios : returnData.serverData.android;
+				returnData.serverData.message = Convert.ToString(objectList[0]["message_" + platform_name]);
+				returnData.serverData.statusKind = (STATUS_KIND)Enum.ToObject(typeof(STATUS_KIND), Convert.ToInt32(objectList[0]["status_" + platform_name]));
 				string[] popDungeonArray = (string[])((System.Collections.ArrayList)objectList[0]["popDungeon"]).ToArray(typeof(string));
 				popDungeonList = new List<string>();
 				if (popDungeonArray.Length > 0)

@@ -94,6 +94,21 @@ public class TitleTests
 		Engine.Wait(5f);
 		Assert.Equal(1, SaveDataManager.temp_present_notify_cnt);
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Scene_Home>());
+
+		// On an iPhone the server's iOS status, message and version count, not Android's.
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		try
+		{
+			Game.Start(secondStart: true);
+			Server("ServerData", r => { r["status_android"] = 0; r["status_iOS"] = 2; r["message_iOS"] = "iOS maintenance"; });
+			Game.Tap(Title.OnClickStart, 3f);
+			Assert.Equal("iOS maintenance", Message());
+			Close();
+			Server("ServerData", r => { r["status_iOS"] = 0; r["iOS"] = 11; });
+			Game.Tap(Title.OnClickStart, 3f);
+			Assert.Equal(StringTable.TITLE_OLD_VERSION, Message());
+		}
+		finally { Application.platform = RuntimePlatform.LinuxPlayer; }
 	}
 
 	[Fact]
